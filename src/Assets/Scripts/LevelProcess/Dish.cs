@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum Dish
+{
+    三明治,
+    油条,
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum FinishedDirection
+{
+    moveUp,
+    moveDown,
+    moveLeft,
+    moveRight
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum MoveType
+{
+    left, right, up, down, rotateRight, rotateLeft, leftRight, press, LeftUpToRightDown, RightUpToLeftDown
+}

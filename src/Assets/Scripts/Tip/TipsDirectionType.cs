@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum TipsDirectionType
+{
+    upDown,leftRight,up,down,left,right,rotate,free
+}
