@@ -51,7 +51,7 @@ public class CountTimer : Singleton<CountTimer> {
         }
 	}
 
-    public TimerEvent AddTimer(string name, float time,System.Action callBack, bool isRepeat)
+    public TimerEvent AddTimer(string name, float time,System.Action callBack, bool isRepeat = false)
     {
         TimerEvent timerEvent = new TimerEvent(name,time,callBack,isRepeat);
         listTimers.Add(timerEvent);

@@ -4,4 +4,5 @@ public enum Dish
 {
     三明治,
     油条,
+    牛肉饭,
 }

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// 躲避游戏的一关
+/// </summary>
+public class DodgeGameLevel : MonoBehaviour
+{
+    public void Victory()
+    {
+    }
+}
