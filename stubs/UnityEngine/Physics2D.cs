@@ -145,7 +145,8 @@ namespace UnityEngine
         public static void Simulate(float dt)
         {
             var cols = Colliders();
-            var bodies = cols.Select(c => c.attachedRigidbody).Where(b => b != null && b.simulated).Distinct().ToList();
+            // every active body moves, as in Unity, whether or not it has a collider enabled
+            var bodies = UnityPlayer.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody2D>()).Where(b => b.simulated).ToList();
             foreach (var rb in bodies)
             {
                 Vector2 delta;
