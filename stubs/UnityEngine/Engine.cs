@@ -309,8 +309,15 @@ namespace UnityEngine
         public Color backgroundColor;
         public CameraClearFlags clearFlags;
         public float aspect => (float)Screen.width / Screen.height;
+        static Camera cached;
         public static Camera main
-            => (Camera)UnityPlayer.FindObjects(typeof(Camera)).FirstOrDefault(c => ((Camera)c).enabled && ((Camera)c).CompareTag("MainCamera"));
+        {
+            get
+            {
+                if (cached != null && cached.isActiveAndEnabled && cached.CompareTag("MainCamera")) return cached;
+                return cached = (Camera)UnityPlayer.FindObjects(typeof(Camera)).FirstOrDefault(c => ((Camera)c).enabled && ((Camera)c).CompareTag("MainCamera"));
+            }
+        }
 
         float HalfHeight(float dist) => orthographic ? orthographicSize : (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2) * dist;
 

@@ -214,14 +214,16 @@ namespace UnityEngine
         static void Contacts(List<Collider2D> cols)
         {
             var now = new Dictionary<(Collider2D, Collider2D), bool>();
+            var bodies = cols.Select(c => c.attachedRigidbody).ToArray();
+            var boxes = cols.Select(c => c.bounds).ToArray();
+            var simulated = cols.Select(Simulated).ToArray();
             for (int i = 0; i < cols.Count; i++)
                 for (int j = i + 1; j < cols.Count; j++)
                 {
                     Collider2D a = cols[i], b = cols[j];
-                    Rigidbody2D ra = a.attachedRigidbody, rbb = b.attachedRigidbody;
-                    if (ra == null && rbb == null || ra == rbb || !Simulated(a) || !Simulated(b)) continue;
+                    if (bodies[i] is null && bodies[j] is null || ReferenceEquals(bodies[i], bodies[j]) || !simulated[i] || !simulated[j]) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
-                    if (Overlap(a.bounds, b.bounds, trigger ? 0 : Touch)) now[(a, b)] = trigger;
+                    if (Overlap(boxes[i], boxes[j], trigger ? 0 : Touch)) now[(a, b)] = trigger;
                 }
             var old = contacts;
             contacts = now;
