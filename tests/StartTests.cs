@@ -46,6 +46,24 @@ public class StartTests
     }
 
     [Fact]
+    public void The_pause_menu_stops_time_resumes_replays_and_returns_to_the_lobby()
+    {
+        var play = new Play("客房清洁").Do("press 暂停按钮");
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(GameObject.Find("暂停面板").activeSelf);
+        Assert.Contains("[ad] ShowInterval(False, 30)", play.Log);
+        play.Do("press 继续");
+        Assert.Equal(1, Time.timeScale);
+        Assert.Null(GameObject.Find("暂停面板"));
+        play.Do("press 暂停按钮", "press 重玩");
+        Assert.Equal(2, Regex.Matches(play.Log, @"\[scene\] 客房清洁").Count);
+        play.Do("press 暂停按钮", "press 返回", "wait 2.5");
+        Assert.Equal(1, Time.timeScale);
+        Assert.Contains("[scene] SceneLoading", play.Log);
+        Assert.Contains("[scene] 关卡选择", play.Log);
+    }
+
+    [Fact]
     public void Escape_shows_the_exit_dialog_which_pauses_closes_and_quits()
     {
         var play = new Play("游戏入口").Do("key Escape");
