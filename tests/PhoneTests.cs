@@ -65,6 +65,8 @@ public class PhoneTests
         play.Do(Click(part), "wait 1");
         Assert.Null(GameObject.Find("听筒(Clone)"));
         Assert.Single(play.Log.Split('\n'), l => l.Trim() == "[sound] 点击音效3");
+        play.Do(Click(Pos("按键(Clone)")), "wait 1");           // after a pickup, a part the circle is not over stays
+        Assert.NotNull(GameObject.Find("按键(Clone)"));
     }
 
     [Fact]

@@ -110,6 +110,7 @@ public class TheFlashLightCtrl : MonoBehaviour
         };
 
         _isShowTips = false;
+        _isTarget = false;
         //关闭提示
         Singleton<Finger_Tips>.Instance.CloseFinger();
     }
