@@ -87,4 +87,26 @@ public class DodgeTests
         Assert.False(Find("炸弹1").activeSelf);
         Assert.True(Find("炸弹2").activeSelf);
     }
+
+    [Fact]
+    public void With_watch_video_set_a_touch_first_offers_the_video_whose_yes_counts_down_and_no_closes()
+    {
+        var p = new Play("DodgeGame");
+        Object.FindObjectOfType<DodgeGameUI>().Set("_watchVideoContinue", true);
+        p.Do("press 关卡1", "wait 2.5", "drag 0 0 0 -3 0.5", "wait 1");
+        Assert.True(Find("看视频界面").activeSelf);
+        Assert.False(Find("失败界面").activeSelf);
+        var count = Find("倒计时").GetComponent<Text>();
+        var seen = new System.Collections.Generic.List<string>();
+        p.Do("press 是");
+        for (int i = 0; i < 20; i++) { p.Do("wait 0.2"); if (count.gameObject.activeSelf && !seen.Contains(count.text)) seen.Add(count.text); }
+        Assert.Equal(new[] { "3", "2", "1" }, seen);
+        Assert.False(count.gameObject.activeSelf);
+        Assert.False(Find("看视频界面").activeSelf);
+
+        p.Do("load DodgeGame", "wait 0.1");
+        Object.FindObjectOfType<DodgeGameUI>().Set("_watchVideoContinue", true);
+        p.Do("press 关卡1", "wait 2.5", "drag 0 0 0 -3 0.5", "wait 1", "press 否");
+        Assert.False(Find("看视频界面").activeSelf);
+    }
 }
