@@ -22,6 +22,7 @@ public class FryDoughSticks : Common_Item
 
     public override void TouchDown()
     {
+        state = State.wait;
         Debug.Log("点击油条进锅的音效");
         Singleton<AudioManager>.Instance.PlayEffect("摆放装饰");
         transform.DOMove(_traPos.position, 1).onComplete = OnMoveComplete;
