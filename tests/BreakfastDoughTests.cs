@@ -117,4 +117,24 @@ public class BreakfastDoughTests
             Assert.NotNull(GameObject.Find("火力4"));
         });
     }
+
+    [Fact]
+    public void The_dough_stick_plate_takes_two_sticks_and_ends_the_game()
+    {
+        SingletonNormal<GameData>.Instance.CurDish = Dish.油条;
+        try
+        {
+            var play = new Play("摆盘").Do("wait 0.5", "drag -6 1 -3 -3", "wait 0.5");
+            Assert.Null(GameObject.Find("三明治摆盘(Clone)"));
+            Assert.Equal(new Vector3(-6, 1), GameObject.Find("油条1").transform.position);      // dropped off the plate: back
+            play.Do("drag -6 1 -0.8 0", "wait 0.5");
+            Assert.DoesNotContain("完成油条摆盘", play.Log);
+            play.Do("drag 6 1 0.8 0", "wait 0.5");
+            Assert.Equal(2, play.Log.Split("[sound] 摆放装饰").Length - 1);
+            Assert.Contains("完成油条摆盘", play.Log);
+            play.Do("wait 2");
+            Assert.Contains("[message] PLAY_GAMEOVER_ANIM", play.Log);
+        }
+        finally { SingletonNormal<GameData>.Instance.CurDish = default; }
+    }
 }

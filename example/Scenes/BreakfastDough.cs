@@ -1,6 +1,4 @@
-using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using static Build;
 
 /// <summary>The breakfast room's dough sticks (油条): straining the eggs, kneading, cutting and pressing, frying.</summary>
@@ -101,8 +99,6 @@ public static class BreakfastDough
         => new CutPhaseData { cutType = CutType.fromTo, cutDirection = dir, knifePos = new Vector2(x, y), cutLength = length, cutRange = length + 1,
                               cutAnimationName = anim, cutOverAnimationName = anim + "Over" };
 
-    static Sprite Icon(int w = 60, int h = 60) => Sprite.Create(new Texture2D(w, h), new Rect(0, 0, w, h), new Vector2(0.5f, 0.5f));
-
     [Layout("炸油条")]
     static void Fry()
     {
@@ -122,24 +118,6 @@ public static class BreakfastDough
             stick.Set("_traPos", Obj("油条位置" + (i + 1), -1, 0.5f - 0.8f * i));
         }
 
-        // the stove's switch, + and − (where Fry_Progress points its finger), the fire-size icons and the progress bar
-        var stove = Canvas("灶台", RenderMode.WorldSpace).transform;
-        var fireSize = stove.gameObject.Add<Fry_FireProgress>();
-        fireSize.imgs = Enumerable.Range(0, 5).Select(i => Image("火力" + (i + 1), stove, 5.5f, -1 + 0.6f * i, 0.5f, 0.5f)).ToArray();
-        var canvas = Canvas("进度", order: 5).transform;
-        var progress = canvas.gameObject.Add<Fry_Progress>();
-        progress.img = Image("进度条", canvas, 0, 420, 600, 40);
-        progress.img.sprite = Icon(600, 40);
-        progress.imgTips = Image("等待火力", canvas, 0, 320, 100, 100, active: false);
-        progress.objTips = progress.imgTips.gameObject;
-        progress.maxProgress = 8;
-        progress.phaseData = new[] { FirePhase(progress, 3, 5, null), FirePhase(progress, 6, 2, "FryDough_Finish") };
-        foreach (var img in stove.GetComponentsInChildren<Image>(true).Concat(canvas.GetComponentsInChildren<Image>(true))) img.raycastTarget = false;
-        Button("开关", stove, 3.5f, -3.5f, 1.2f, 1.2f, progress.OpenFire);
-        Button("加火", stove, 3.7f, 2.3f, 1, 1, fireSize.AddFire);
-        Button("减火", stove, 3.4f, -1.2f, 1, 1, fireSize.ReduceFire);
+        BreakfastSandwich.Stove(8, new FryPhaseData { progress = 3, fireSize = 5 }, new FryPhaseData { progress = 6, fireSize = 2, Message = "FryDough_Finish" });
     }
-
-    static FryPhaseData FirePhase(Fry_Progress progress, float at, int fire, string message)
-        => new FryPhaseData { obj = Image("阶段" + at, progress.img.transform, 0, 0, 20, 40).gameObject, sprite = Icon(), fireSize = fire, progress = at, Message = message };
 }

@@ -73,7 +73,14 @@ public static class BreakfastSandwich
         off.Box();
         off.Add<FryCloseFire>();
 
-        // the stove's switch, + and − (where Fry_Progress points its finger) and the fire-size icons
+        Stove(12, Phase(2, 5, null), Phase(4, 4, soy), Phase(6, 2, flip), Phase(9, 1, off));
+    }
+
+    static FryPhaseData Phase(float at, int fire, GameObject pref) => new FryPhaseData { prefSoy = pref == null ? null : Prefab(pref), fireSize = fire, progress = at };
+
+    /// <summary>The stove's switch, + and − (where Fry_Progress points its finger), the fire-size icons, and the progress bar with a mark a phase.</summary>
+    internal static void Stove(float maxProgress, params FryPhaseData[] phases)
+    {
         var stove = Canvas("灶台", RenderMode.WorldSpace).transform;
         var fireSize = stove.gameObject.Add<Fry_FireProgress>();
         fireSize.imgs = Enumerable.Range(0, 5).Select(i => Image("火力" + (i + 1), stove, 5.5f, -1 + 0.6f * i, 0.5f, 0.5f)).ToArray();
@@ -83,16 +90,18 @@ public static class BreakfastSandwich
         progress.img.sprite = Icon(600, 40);
         progress.imgTips = Image("等待火力", canvas, 0, 320, 100, 100, active: false);
         progress.objTips = progress.imgTips.gameObject;
-        progress.maxProgress = 12;
-        progress.phaseData = new[] { Phase(progress, 2, 5, null), Phase(progress, 4, 4, soy), Phase(progress, 6, 2, flip), Phase(progress, 9, 1, off) };
+        progress.maxProgress = maxProgress;
+        foreach (var phase in phases)
+        {
+            phase.obj = Image("阶段" + phase.progress, progress.img.transform, 0, 0, 20, 40).gameObject;
+            phase.sprite = Icon();
+        }
+        progress.phaseData = phases;
         foreach (var img in stove.GetComponentsInChildren<Image>(true).Concat(canvas.GetComponentsInChildren<Image>(true))) img.raycastTarget = false;
         Button("开关", stove, 3.5f, -3.5f, 1.2f, 1.2f, progress.OpenFire);
         Button("加火", stove, 3.7f, 2.3f, 1, 1, fireSize.AddFire);
         Button("减火", stove, 3.4f, -1.2f, 1, 1, fireSize.ReduceFire);
     }
-
-    static FryPhaseData Phase(Fry_Progress progress, float at, int fire, GameObject pref)
-        => new FryPhaseData { obj = Image("阶段" + at, progress.img.transform, 0, 0, 20, 40).gameObject, prefSoy = pref == null ? null : Prefab(pref), sprite = Icon(), fireSize = fire, progress = at };
 
     [Layout("烤面包")]
     static void Toast()
