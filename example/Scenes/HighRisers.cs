@@ -1,5 +1,4 @@
 using System.Linq;
-using DragonBones;
 using UnityEngine;
 using UnityEngine.UI;
 using static Build;
@@ -97,7 +96,7 @@ public static class HighRisersScene
         lift.Sprite(1);
         lift.Add<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
         lift.Add<HighRisersWall2>();
-        Obj("顶", Holes[2], Floor + 6.5f, walls[6].transform).Tag("Wall2").Box(1.6f, 0.5f, true);
+        Obj("顶", Holes[2], Floor + 6, walls[6].transform).Tag("Wall2").Box(1.6f, 0.5f, true);
         walls[7] = Piece("镂空楼层", 8, 0, 1);
         walls[8] = Piece("深井楼层", 8, 0, 2);
         var end = Obj("终点").Tag("End");

@@ -40,7 +40,7 @@ namespace UnityEngine
             return obj;
         }
 
-        /// <summary>Ends every object, kept ones included, and sets time, input and physics back to a fresh start.</summary>
+        /// <summary>Ends every object, kept ones included, and sets time, the screen, input and physics back to a fresh start.</summary>
         public static void Reset()
         {
             foreach (var root in all.Where(g => !g._destroyed && g.transform.parent == null).ToList()) DestroyNow(root);
@@ -51,6 +51,7 @@ namespace UnityEngine
             QuitRequested = false;
             fixedAccumulator = 0;
             Time.timeScale = 1;
+            Screen.orientation = ScreenOrientation.LandscapeLeft;
             Input.EndFrame();
             Input.held[0] = false;
             Pointer.Forced = null;
