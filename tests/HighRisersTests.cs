@@ -52,6 +52,18 @@ public class HighRisersTests
     }
 
     [Fact]
+    public void With_watch_video_set_a_fall_offers_the_video_before_the_return_panel()
+    {
+        var play = Level(1);
+        Object.FindObjectOfType<HighRisersManager>()._watchVideoContinue = true;
+        for (int i = 0; i < 6; i++) Tap(play);
+        play.Do("wait 15");
+        Assert.Contains("[sound] 降落伞", play.Log);
+        Assert.True(GameObject.Find("看广告继续").activeSelf);
+        Assert.DoesNotContain("失败界面", play.Log);
+    }
+
+    [Fact]
     public void A_tap_climbs_exactly_one_floor_and_a_tap_on_pause_climbs_none()
     {
         var play = Level(1);
