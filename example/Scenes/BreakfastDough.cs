@@ -69,7 +69,6 @@ public static class BreakfastDough
         Room();
         var fx = Obj("特效").Add<ParticleSystem>();
         fx.playOnAwake = false;
-        fx.Stop();
         var progress = Obj("油条进度", 0, 4, active: false);
         progress.Sprite();
         var cut = Tool("切面团", "面片", "Lv4CutDough", "刀", Phase(CutDirection.down, -1, 2, 3, "Cut1"), Phase(CutDirection.down, 1, 2, 3, "Cut2"));
@@ -108,7 +107,6 @@ public static class BreakfastDough
         Obj("FryDoughSticksMgr").Add<FryDoughSticksMgr>().Set("_bone", oil.Armature());
         var fire = Obj("火", -1, -2.2f).Add<ParticleSystem>();
         fire.playOnAwake = false;
-        fire.Stop();
         fire.gameObject.Add<Fry_OpenFire>();
         float[] ys = { 2.6f, -0.8f, -4 };
         for (int i = 0; i < 3; i++)

@@ -45,7 +45,6 @@ public static class BreakfastSandwich
         Obj("FryMgr").Add<FryMgr>().gameObject.Add<StartFry>().Set("_guoBone", pan);
         var fire = Obj("火", -1, -2.2f).Add<ParticleSystem>();
         fire.playOnAwake = false;
-        fire.Stop();
         fire.gameObject.Add<Fry_OpenFire>();
 
         var egg = Item("鸡蛋", -6, -3);
@@ -132,7 +131,6 @@ public static class BreakfastSandwich
         Room();
         var fx = Obj("特效").Add<ParticleSystem>();
         fx.playOnAwake = false;
-        fx.Stop();
         var butter = Knife("涂牛油", "Lv3TuNiuYou", "黄油刀", CutDirection.leftRight, new Vector2(0, 0.5f), 5, "TuYou");
         Obj("TuNiuYouMgr").Add<TuNiuYouMgr>().Set("_goEffect", fx).Set("_stepArr", new[] {
             butter, Fold("拼三明治1", "生菜", "煎蛋", "火腿"), butter, Fold("拼三明治2", "芝士", "面包片"),

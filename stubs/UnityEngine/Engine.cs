@@ -268,15 +268,16 @@ namespace UnityEngine
         public float shapeRadius = 1;
         public ShapeModule shape => _shape ??= new ShapeModule { radius = shapeRadius };
         public MainModule main => _main ??= new MainModule();
-        public bool isPlaying { get; private set; }
+        [NonSerialized] bool? played;
+        /// <summary>Playing once played, or from its activation when it plays on awake, until stopped.</summary>
+        public bool isPlaying => played ?? playOnAwake && gameObject.activeInHierarchy;
         public bool playOnAwake = true;
-        public void Play() { isPlaying = true; }
+        public void Play() { played = true; }
         public void Play(bool withChildren) => Play();
-        public void Stop() { isPlaying = false; }
+        public void Stop() { played = false; }
         public void Stop(bool withChildren) => Stop();
-        public void Pause() { isPlaying = false; }
+        public void Pause() { played = false; }
         public void Clear() { }
-        internal override void OnAttached() { isPlaying = playOnAwake; }
     }
 
     public class Animator : Behaviour
