@@ -38,6 +38,26 @@ public class StartTests
     }
 
     [Fact]
+    public void In_the_lobby_clouds_drift_and_reset_the_dragonfly_flies_off_and_home_and_the_plant_plays_click_then_idle()
+    {
+        var play = new Play("关卡选择").Do("click 10 7", "click -12 -5");
+        var plant = GameObject.Find("盆栽").GetComponent<DragonBones.UnityArmatureComponent>().animation;
+        Assert.Equal("Click", plant.lastAnimationName);
+        play.Do("wait 1");
+        Assert.Equal("Idle", plant.lastAnimationName);
+        var fly = GameObject.Find("蜻蜓").transform;
+        Assert.NotEqual(new Vector3(10, 7), fly.position);
+        play.Do("wait 20");
+        Assert.Equal(new Vector3(10, 7), fly.position);
+        var cloud = GameObject.Find("云1").transform;
+        float last = cloud.position.x;
+        bool reset = false;
+        for (int i = 0; i < 80 && !reset; i++) { play.Do("wait 0.2"); reset = cloud.position.x < last; last = cloud.position.x; }
+        Assert.True(reset);
+        Assert.InRange(cloud.position.x, -8f, -7f);             // back near where it started
+    }
+
+    [Fact]
     public void A_click_on_UI_or_empty_ground_does_not_start_the_lobby()
     {
         var play = new Play("游戏入口").Do("load 关卡选择", "key Escape", "click 3.22 -4.5", "press 取消", "click 0 -8", "wait 2");
