@@ -77,26 +77,10 @@ public static class BreakfastDough
             .Set("_goPreDoughs", new[] { Prefab(cut), Prefab(press) });
     }
 
-    /// <summary>A CutFood step: the food armature (with the box CutFood switches off) and the tool moved along each phase.</summary>
     static GameObject Tool(string name, string foodName, string done, string toolName, params CutPhaseData[] phases)
-    {
-        var root = Obj(name);
-        var food = Obj(foodName, root.transform);
-        food.Box(4, 2);
-        var tool = Obj(toolName, root.transform, active: false);
-        tool.Sprite(60);
-        tool.Box(1.2f, 1.2f);
-        var cut = root.Add<CutFood>();
-        cut.postNotifyEvent = done;
-        cut.food = food.Armature();
-        foreach (var p in phases) p.objWith = tool;
-        cut.cutPhaseData = phases;
-        return root;
-    }
+        => CutStep(name, done, foodName, Vector2.zero, new Vector2(4, 2), toolName, new Vector2(1.2f, 1.2f), phases).gameObject;
 
-    static CutPhaseData Phase(CutDirection dir, float x, float y, float length, string anim)
-        => new CutPhaseData { cutType = CutType.fromTo, cutDirection = dir, knifePos = new Vector2(x, y), cutLength = length, cutRange = length + 1,
-                              cutAnimationName = anim, cutOverAnimationName = anim + "Over" };
+    static CutPhaseData Phase(CutDirection dir, float x, float y, float length, string anim) => CutPhase(dir, x, y, length, length + 1, anim);
 
     [Layout("炸油条")]
     static void Fry()

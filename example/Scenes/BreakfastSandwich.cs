@@ -137,22 +137,9 @@ public static class BreakfastSandwich
             Knife("切三明治", "Lv3CutSandwich", "刀", CutDirection.down, new Vector2(0, 2), 3, "Cut") });
     }
 
-    /// <summary>A CutFood step: the knife (inactive until ready) moved along its direction over the toast.</summary>
+    /// <summary>A CutFood step: the knife moved along its direction over the toast.</summary>
     static GameObject Knife(string name, string done, string knife, CutDirection dir, Vector2 at, float length, string anim)
-    {
-        var root = Obj(name);
-        var food = Obj("吐司", root.transform);
-        food.Box(3, 3);
-        var tool = Obj(knife, root.transform, active: false);
-        tool.Sprite(5);
-        tool.Box(1.5f, 0.6f);
-        var cut = root.Add<CutFood>();
-        cut.postNotifyEvent = done;
-        cut.food = food.Armature();
-        cut.cutPhaseData = new[] { new CutPhaseData { cutType = CutType.fromTo, cutDirection = dir, knifePos = at, cutLength = length, cutRange = 2.5f,
-            cutAnimationName = anim, cutOverAnimationName = anim + "Over", objWith = tool } };
-        return Prefab(root);
-    }
+        => Prefab(CutStep(name, done, "吐司", Vector2.zero, new Vector2(3, 3), knife, new Vector2(1.5f, 0.6f), CutPhase(dir, at.x, at.y, length, 2.5f, anim)).gameObject);
 
     /// <summary>A fold step: the foods, placed at random among four places, laid in order on their places on the toast.</summary>
     static GameObject Fold(string name, params string[] foods)

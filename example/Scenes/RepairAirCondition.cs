@@ -61,7 +61,7 @@ public static class RepairAirCondition
         cleaner.Add<TheCleanerCtrl>();
         var cut = clean.Add<CutFood>();
         cut.food = filter.GetComponent<DragonBones.UnityArmatureComponent>();
-        cut.cutPhaseData = new[] { Phase(0.5f, "Clean1", "Finish1", cleaner), Phase(-0.5f, "Clean2", "Finish2", cleaner) };
+        cut.cutPhaseData = new[] { CutPhase(CutDirection.right, -3, 0.5f, 5, 6, "Clean1", "Finish1", cleaner), CutPhase(CutDirection.right, -3, -0.5f, 5, 6, "Clean2", "Finish2", cleaner) };
 
         var ps = Obj("粒子效果").Add<ParticleSystem>();
         ps.playOnAwake = false;
@@ -70,10 +70,4 @@ public static class RepairAirCondition
             .Set("_CleanFilterCtrl", clean).Set("_bottle", bottle).Set("_addBottleItem", gun)
             .Set("_wind", wind).Set("_ps", ps);
     }
-
-    static CutPhaseData Phase(float y, string anim, string over, GameObject tool) => new CutPhaseData
-    {
-        cutType = CutType.fromTo, cutDirection = CutDirection.right, knifePos = new Vector2(-3, y),
-        cutLength = 5, cutRange = 6, cutAnimationName = anim, cutOverAnimationName = over, objWith = tool
-    };
 }

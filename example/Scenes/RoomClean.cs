@@ -77,40 +77,19 @@ public static class RoomClean
         return step;
     }
 
-    /// <summary>A drag tool (CutFood): its food armature (with the box CutFood switches) and one tool per phase.</summary>
-    static CutFood Tool(string name, string foodName, float y, float w, string key)
+    /// <summary>A drag tool (CutFood), hidden until its sign is clicked.</summary>
+    static GameObject Tool(string name, string foodName, float y, float w, string tool, float toolH, params CutPhaseData[] phases)
     {
-        var step = Obj(name, active: false);
-        var food = Obj(foodName, 0, y, step.transform);
-        food.Box(w, 1.5f);
-        food.Armature();
-        var cut = step.Add<CutFood>();
-        cut.food = food.GetComponent<DragonBones.UnityArmatureComponent>();
-        cut.postNotifyEvent = key;
-        return cut;
+        var step = CutStep(name, name, foodName, new Vector2(0, y), new Vector2(w, 1.5f), tool, new Vector2(1.2f, toolH), phases).gameObject;
+        step.SetActive(false);
+        return step;
     }
 
-    static CutPhaseData Phase(CutDirection dir, float x, float y, float length, string anim, GameObject tool)
-        => new CutPhaseData { cutType = CutType.fromTo, cutDirection = dir, knifePos = new Vector2(x, y), cutLength = length, cutRange = 3,
-                              cutAnimationName = anim, cutOverAnimationName = anim + "完成", objWith = tool };
+    static CutPhaseData Phase(CutDirection dir, float x, float y, string anim) => CutPhase(dir, x, y, 4, 3, anim, anim + "完成");
 
     static GameObject WaterStep()
-    {
-        var cut = Tool("擦水渍", "水渍", 0.5f, 4, "擦水渍");
-        var rag = Obj("抹布", cut.transform, active: false);
-        rag.Sprite(60);
-        rag.Box(1.2f, 1);
-        cut.cutPhaseData = new[] { Phase(CutDirection.leftRight, 2.15f, 0.8f, 4, "擦1", rag), Phase(CutDirection.leftRight, 2.15f, 0.8f, 4, "擦2", rag) };
-        return cut.gameObject;
-    }
+        => Tool("擦水渍", "水渍", 0.5f, 4, "抹布", 1, Phase(CutDirection.leftRight, 2.15f, 0.8f, "擦1"), Phase(CutDirection.leftRight, 2.15f, 0.8f, "擦2"));
 
     static GameObject DustStep()
-    {
-        var cut = Tool("吸尘", "灰尘", -2.5f, 8, "吸尘");
-        var cleaner = Obj("吸尘器", cut.transform, active: false);
-        cleaner.Sprite(60);
-        cleaner.Box(1.2f, 1.2f);
-        cut.cutPhaseData = new[] { Phase(CutDirection.right, -3, -2.5f, 4, "吸1", cleaner), Phase(CutDirection.left, 3, -2.5f, 4, "吸2", cleaner) };
-        return cut.gameObject;
-    }
+        => Tool("吸尘", "灰尘", -2.5f, 8, "吸尘器", 1.2f, Phase(CutDirection.right, -3, -2.5f, "吸1"), Phase(CutDirection.left, 3, -2.5f, "吸2"));
 }
