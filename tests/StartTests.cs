@@ -104,8 +104,9 @@ public class StartTests
         var play = new Play("游戏入口").Do("press 更多游戏", "wait 0.1");
         var names = Object.FindObjectsOfType<Text>().Where(t => t.name == "Name").Select(t => t.text).ToArray();
         Assert.Equal(LanguageLocalization.IsChinese ? new[] { "宝宝超市", "宝宝餐厅", "宝宝医院" } : new[] { "Baby Supermarket", "Baby Restaurant", "Baby Hospital" }, names);
-        play.Do("press 宝宝医院", "press 返回");
-        Assert.Contains("Application.OpenURL: market://details?id=com.cytevel.hospital", play.Log);
+        play.Do("click 0 0", "press 返回");                                                  // the second entry, at its own place in the row
+        Assert.Contains("Application.OpenURL: market://details?id=com.cytevel.restaurant", play.Log);
+        Assert.DoesNotContain("com.cytevel.hospital", play.Log);
         Assert.Null(GameObject.Find("更多游戏面板"));
     }
 

@@ -33,6 +33,7 @@ public static class StartScenes
         var panel = Image("更多游戏面板", canvas.transform, 0, 0, 1920, 1080, active: false);
         var container = Obj("Container", panel.transform);
         var group = Obj("Group", container.transform);
+        group.Add<HorizontalLayoutGroup>().spacing = 50;
         var item = Prefab(Image("MoreGameItem", null, 0, 0, 400, 400).gameObject);
         Image("Icon", item.transform, 0, 50, 300, 300);
         Text("Name", item.transform, "", 0, -150, 400, 60);

@@ -315,9 +315,19 @@ namespace UnityEngine.UI
             foreach (var go in Pointer.HitsAt(e.position, canvas)) results.Add(new RaycastResult { gameObject = go });
         }
     }
-    public class Mask : UIBehaviour { }
-    public class HorizontalLayoutGroup : UIBehaviour { }
-    public class VerticalLayoutGroup : UIBehaviour { }
-    public class GridLayoutGroup : UIBehaviour { }
-    public class ScrollRect : UIBehaviour { }
+    /// <summary>Lays its active children in a row centred on itself, side by side by their widths, spacing apart.</summary>
+    public class HorizontalLayoutGroup : UIBehaviour
+    {
+        public float spacing;
+        void LateUpdate()
+        {
+            var row = transform.Cast<RectTransform>().Where(t => t.gameObject.activeSelf).ToList();
+            float x = -(row.Sum(t => t.sizeDelta.x) + spacing * (row.Count - 1)) / 2;
+            foreach (var t in row)
+            {
+                t.anchoredPosition = new Vector2(x + t.sizeDelta.x / 2, t.anchoredPosition.y);
+                x += t.sizeDelta.x + spacing;
+            }
+        }
+    }
 }
