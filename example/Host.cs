@@ -16,7 +16,7 @@ public class Host
         Scenes.Register();
         if (wired) return;
         wired = true;
-        // where a level hands over and no script in src/ listens
+        // where a level hands over: printed as it goes
         foreach (string msg in new[] { "SHOW_PROGRESS", "PLAY_GAMEOVER_ANIM", "ShowGameOverEffect" })
             MessageCenter.AddMsgListener(msg, e => Debug.Log("[message] " + msg + (e == null ? "" : " " + e.Key)));
     }

@@ -80,9 +80,10 @@ public class BreakfastDoughTests
         play.Do("drag -1 2 -1 -2", "wait 1.5", "drag 1 2 1 -2", "wait 3.6");
         Assert.True(GameObject.Find("油条进度").activeSelf);
         Assert.Null(GameObject.Find("切面团(Clone)"));
-        play.Do("drag 0 2 0 -1", "wait 1.5");
+        play.Do("wait 0.5");
         Assert.Equal(5.3f, Camera.main.orthographicSize, 3);
-        Assert.Contains("[message] SHOW_PROGRESS 炸油条", play.Log);
+        play.Do("drag 0 2 0 -1", "wait 1.5");
+        Assert.Contains("[message] SHOW_PROGRESS 炸油条\n[scene] SceneLoading", play.Log);
     }
 
     [Fact]
@@ -119,12 +120,13 @@ public class BreakfastDoughTests
     }
 
     [Fact]
-    public void The_dough_stick_plate_takes_two_sticks_and_ends_the_game()
+    public void Dough_sticks_chosen_on_the_menu_are_plated_with_two_sticks_and_the_game_goes_back_to_the_lobby()
     {
-        SingletonNormal<GameData>.Instance.CurDish = Dish.油条;
         try
         {
-            var play = new Play("摆盘").Do("wait 0.5", "drag -6 1 -3 -3", "wait 0.5");
+            var play = new Play("菜单").Do("click 0 3", "click 4 0", "wait 2.5");               // beside the dishes: nothing
+            Assert.Contains("[scene] SceneLoading\n[scene] 过滤鸡蛋", play.Log);
+            play.Do("load 摆盘", "wait 0.5", "drag -6 1 -3 -3", "wait 0.5");
             Assert.Null(GameObject.Find("三明治摆盘(Clone)"));
             Assert.Equal(new Vector3(-6, 1), GameObject.Find("油条1").transform.position);      // dropped off the plate: back
             play.Do("drag -6 1 -0.8 0", "wait 0.5");
@@ -132,8 +134,8 @@ public class BreakfastDoughTests
             play.Do("drag 6 1 0.8 0", "wait 0.5");
             Assert.Equal(2, play.Log.Split("[sound] 摆放装饰").Length - 1);
             Assert.Contains("完成油条摆盘", play.Log);
-            play.Do("wait 2");
-            Assert.Contains("[message] PLAY_GAMEOVER_ANIM", play.Log);
+            play.Do("wait 2", "wait 2.5");
+            Assert.Contains("[message] PLAY_GAMEOVER_ANIM\n[scene] SceneLoading\n[scene] 关卡选择", play.Log);
         }
         finally { SingletonNormal<GameData>.Instance.CurDish = default; }
     }

@@ -15,9 +15,10 @@ public class BreakfastSandwichTests
     {
         var p = new Play("煎鸡蛋").Do("wait 1", "press 加火", "drag -6 -3 -1 -0.5", "wait 1.2", "press 开关",
             "wait 2.2", "press 加火", "press 加火", "wait 2.2", "press 减火", "drag -6 -2 -1 -0.5", "wait 3.4",
-            "press 减火", "press 减火", "drag -4.2 -0.5 -4.2 2", "wait 3.2", "press 减火", "click 1.5 -4", "wait 3.2");
-        Assert.Contains("完成煎东西\n[message] SHOW_PROGRESS 烤面包", p.Log);
+            "press 减火", "press 减火", "drag -4.2 -0.5 -4.2 2", "wait 3.2");
         Assert.True(Object.FindObjectOfType<FryItemCallBack>().GetComponent<Animator>().GetBool("Move"));
+        p.Do("press 减火", "click 1.5 -4", "wait 3.2");
+        Assert.Contains("完成煎东西\n[message] SHOW_PROGRESS 烤面包\n停止煎东西音效\n[scene] SceneLoading", p.Log);
     }
 
     [Fact]

@@ -49,11 +49,12 @@ public class FireDrillTests
         Assert.Equal("NO", GameObject.Find("大宝正面").GetComponent<UnityArmatureComponent>().animation.lastAnimationName);
         Assert.Contains("[sound] 出口不在这边哦", p.Log);
 
-        p.Do("wait 2.5", "click 10 4", "wait 22", "click 10 -4", "wait 22", "click 10 -4", "wait 22", "click 10 4", "wait 22", "click 10 -4", "wait 12");
+        p.Do("wait 2.5", "click 10 4", "wait 22", "click 10 -4", "wait 22", "click 10 -4", "wait 22", "click 10 4", "wait 22", "click 10 -4", "wait 8.5");
 
         Assert.Equal(5, GameObject.Find("Roles").GetComponentsInChildren<RoleMoveCtrl>().Length);
         Assert.Contains("完成迷宫关卡", p.Log);
-        Assert.Contains("[message] PLAY_GAMEOVER_ANIM", p.Log);
+        p.Do("wait 3.5");
+        Assert.Contains("[message] PLAY_GAMEOVER_ANIM\n[scene] SceneLoading", p.Log);
     }
 
     [Fact]

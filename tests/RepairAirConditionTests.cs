@@ -21,16 +21,17 @@ public class RepairAirConditionTests
     public void The_level_plays_from_the_screws_to_the_wind_and_a_missed_bullet_changes_nothing()
     {
         var play = new Play("修理空调").Do(Screws).Do(Filter)
-            .Do("click 5.5 -3", "wait 2.5", Hit, "wait 2.2", Hit, "wait 1.96", Hit, "wait 1.96", Hit, "wait 15");
+            .Do("click 5.5 -3", "wait 2.5", Hit, "wait 2.2", Hit, "wait 1.96", Hit, "wait 1.96", Hit, "wait 11");
 
         Assert.Contains("全部切完", play.Log);
-        Assert.Contains("完成修空调关卡\n[message] PLAY_GAMEOVER_ANIM", play.Log.Replace("\r", ""));
         // the first bullet, fired while the bottle was still up, flew off; the three that met it are gone
         var bullets = Object.FindObjectsOfType<Transform>().Where(t => t.name == "雪种子弹(Clone)").ToList();
         Assert.Single(bullets);
         Assert.Equal(-15, bullets[0].position.x, 3);
         Assert.True(Find("风").activeSelf);
         Assert.False(Find("雪种枪").activeSelf);
+        play.Do("wait 4");
+        Assert.Contains("完成修空调关卡\n[message] PLAY_GAMEOVER_ANIM\n[scene] SceneLoading", play.Log.Replace("\r", ""));
     }
 
     [Fact]

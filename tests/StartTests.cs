@@ -30,8 +30,7 @@ public class StartTests
             drawn.Add(room);
             Assert.Contains("[sound] 点击音效2", play.Log);
             Assert.Contains("[scene] SceneLoading", play.Log);
-            string name = Rooms[room - 1];
-            Assert.Contains(name == "菜单" ? "Scene '菜单' couldn't be loaded" : "[scene] " + name, play.Log);
+            Assert.Contains("[scene] " + Rooms[room - 1], play.Log);
             play.Do("load 关卡选择");
         }
         Assert.NotEqual(drawn[0], drawn[1]);
