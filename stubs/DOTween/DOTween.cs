@@ -12,14 +12,14 @@ namespace DG.Tweening.Plugins.Options { class Marker { } }
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InBack, OutBack, InOutBack, OutElastic, OutBounce }
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum Ease { Unset, Linear, InQuad, OutQuad, InCubic, OutBack, InOutBack, OutElastic }
+    public enum LoopType { Restart, Yoyo }
     public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
 
     public class Tween
     {
         internal object target;
-        internal float duration, elapsed, delay;
+        internal float duration, elapsed;
         internal int loops = 1, loopsDone;
         internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
@@ -29,23 +29,20 @@ namespace DG.Tweening
         bool started;
         public bool active { get; internal set; } = true;
         public float timeScale = 1;
-        public TweenCallback onComplete, onUpdate, onKill, onStart;
+        public TweenCallback onComplete;
 
         public void Kill(bool complete = false)
         {
             if (!active) return;
             if (complete) { Goto(1); onComplete?.Invoke(); }
             active = false;
-            onKill?.Invoke();
         }
-        public bool IsActive() => active;
-        public bool IsPlaying() => active;
 
         bool TargetGone => target is UnityEngine.Object o && o == null;
 
         void Goto(float t)
         {
-            if (!started) { started = true; setup?.Invoke(); onStart?.Invoke(); }
+            if (!started) { started = true; setup?.Invoke(); }
             apply(punch ? t : Easing.Apply(ease, t));
         }
 
@@ -54,7 +51,6 @@ namespace DG.Tweening
             if (!active) return;
             if (TargetGone) { active = false; return; }
             dt *= timeScale;
-            if (delay > 0) { delay -= dt; if (delay > 0) return; dt = -delay; delay = 0; }
             elapsed += dt;
             while (true)
             {
@@ -63,14 +59,12 @@ namespace DG.Tweening
                 float t = Math.Min(1, span);
                 bool back = loopType == LoopType.Yoyo && loopsDone % 2 == 1;
                 Goto(back ? 1 - t : t);
-                onUpdate?.Invoke();
                 if (!loopEnds) return;
                 loopsDone++;
                 if (loops >= 0 && loopsDone >= Math.Max(1, loops))
                 {
                     active = false;
                     onComplete?.Invoke();
-                    onKill?.Invoke();
                     return;
                 }
                 elapsed -= duration;
@@ -79,7 +73,6 @@ namespace DG.Tweening
         }
     }
     public class Tweener : Tween { }
-    public class Sequence : Tween { }
 
     static class Easing
     {
@@ -89,26 +82,14 @@ namespace DG.Tweening
             switch (e)
             {
                 case Ease.Linear: return t;
-                case Ease.InSine: return 1 - (float)Math.Cos(t * Math.PI / 2);
-                case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
-                case Ease.InOutSine: return -(float)(Math.Cos(Math.PI * t) - 1) / 2;
                 case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - (float)Math.Pow(-2 * t + 2, 2) / 2;
                 case Ease.InCubic: return t * t * t;
-                case Ease.OutCubic: return 1 - (float)Math.Pow(1 - t, 3);
-                case Ease.InOutCubic: return t < 0.5f ? 4 * t * t * t : 1 - (float)Math.Pow(-2 * t + 2, 3) / 2;
-                case Ease.InBack: return t * t * ((s + 1) * t - s);
                 case Ease.OutBack: t -= 1; return t * t * ((s + 1) * t + s) + 1;
                 case Ease.InOutBack:
                     return t < 0.5f ? (float)(Math.Pow(2 * t, 2) * ((s2 + 1) * 2 * t - s2)) / 2
                                     : (float)(Math.Pow(2 * t - 2, 2) * ((s2 + 1) * (t * 2 - 2) + s2) + 2) / 2;
                 case Ease.OutElastic:
                     return t == 0 || t == 1 ? t : (float)(Math.Pow(2, -10 * t) * Math.Sin((t * 10 - 0.75) * (2 * Math.PI / 3)) + 1);
-                case Ease.OutBounce:
-                    if (t < 1 / 2.75f) return 7.5625f * t * t;
-                    if (t < 2 / 2.75f) { t -= 1.5f / 2.75f; return 7.5625f * t * t + 0.75f; }
-                    if (t < 2.5 / 2.75f) { t -= 2.25f / 2.75f; return 7.5625f * t * t + 0.9375f; }
-                    t -= 2.625f / 2.75f; return 7.5625f * t * t + 0.984375f;
                 default: return 1 - (1 - t) * (1 - t); // OutQuad, DOTween's default
             }
         }
@@ -143,8 +124,6 @@ namespace DG.Tweening
             tweens.Add(tw);
             return tw;
         }
-        public static Tweener To(Func<float> get, Action<float> set, float end, float duration)
-            => To(get, set, end, duration, (a, b, k) => a + (b - a) * k, null);
 
         internal static Tweener Punch(Func<Vector3> get, Action<Vector3> set, Vector3 punch, float duration, int vibrato, float elasticity, object target)
         {
@@ -163,10 +142,6 @@ namespace DG.Tweening
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
         public static T SetLoops<T>(this T t, int loops, LoopType type = LoopType.Restart) where T : Tween { t.loops = loops; t.loopType = type; return t; }
-        public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
-        public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
-        public static T OnComplete<T>(this T t, TweenCallback a) where T : Tween { t.onComplete = a; return t; }
-        public static T OnUpdate<T>(this T t, TweenCallback a) where T : Tween { t.onUpdate = a; return t; }
     }
 
     public static class ShortcutExtensions
@@ -208,8 +183,6 @@ namespace DG.Tweening
             => DOTween.Punch(() => t.localScale, v => t.localScale = v, punch, d, vibrato, elasticity, t);
         public static Tweener DOPunchRotation(this Transform t, Vector3 punch, float d, int vibrato = 10, float elasticity = 1)
             => DOTween.Punch(() => t.localEulerAngles, v => t.localEulerAngles = v, punch, d, vibrato, elasticity, t);
-        public static Tweener DOPunchPosition(this Transform t, Vector3 punch, float d, int vibrato = 10, float elasticity = 1, bool snapping = false)
-            => DOTween.Punch(() => t.localPosition, v => t.localPosition = v, punch, d, vibrato, elasticity, t);
         public static Tweener DOAnchorPosY(this RectTransform t, float end, float d, bool snapping = false)
             => DOTween.To(() => t.anchoredPosition.y, v => t.anchoredPosition = new Vector2(t.anchoredPosition.x, v), end, d, DOTween.F, t);
 
@@ -218,13 +191,9 @@ namespace DG.Tweening
         public static Tweener DOFade(this SpriteRenderer r, float end, float d) => Fade(r, () => r.color, c => r.color = c, end, d);
         public static Tweener DOFade(this Material m, float end, float d) => Fade(m, () => m.color, c => m.color = c, end, d);
         public static Tweener DOFade(this Graphic g, float end, float d) => Fade(g, () => g.color, c => g.color = c, end, d);
-        public static Tweener DOFade(this CanvasGroup g, float end, float d) => DOTween.To(() => g.alpha, a => g.alpha = a, end, d, DOTween.F, g);
-        public static Tweener DOColor(this SpriteRenderer r, Color end, float d)
-            => DOTween.To(() => r.color, c => r.color = c, end, d, (a, b, k) => new Color(a.r + (b.r - a.r) * k, a.g + (b.g - a.g) * k, a.b + (b.b - a.b) * k, a.a + (b.a - a.a) * k), r);
         public static Tweener DOOrthoSize(this Camera c, float end, float d) => DOTween.To(() => c.orthographicSize, v => c.orthographicSize = v, end, d, DOTween.F, c);
         public static Tweener DOFieldOfView(this Camera c, float end, float d) => DOTween.To(() => c.fieldOfView, v => c.fieldOfView = v, end, d, DOTween.F, c);
 
         public static int DOKill(this Component c, bool complete = false) => DOTween.Kill(c, complete);
-        public static int DOKill(this Material m, bool complete = false) => DOTween.Kill(m, complete);
     }
 }
