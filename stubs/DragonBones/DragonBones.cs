@@ -11,7 +11,7 @@ namespace DragonBones
 
     public class EventObject
     {
-        public const string START = "start", LOOP_COMPLETE = "loopComplete", COMPLETE = "complete", FRAME_EVENT = "frameEvent";
+        public const string START = "start", LOOP_COMPLETE = "loopComplete", COMPLETE = "complete";
         public string type, name;
         public Armature armature;
         public AnimationState animationState;
@@ -19,9 +19,8 @@ namespace DragonBones
 
     public class Armature
     {
-        public bool flipX, flipY;
+        public bool flipX;
         public Animation animation;
-        public string name;
     }
 
     public class AnimationState
@@ -33,7 +32,6 @@ namespace DragonBones
         public int playTimes, currentPlayTimes;
         public float timeScale = 1;
         public bool isPlaying { get; internal set; }
-        public bool isCompleted => playTimes > 0 && currentPlayTimes >= playTimes;
     }
 
     public class Animation
@@ -43,7 +41,6 @@ namespace DragonBones
         public AnimationState lastAnimationState { get; private set; }
         public string lastAnimationName => lastAnimationState?.name;
         public bool isPlaying => lastAnimationState != null && lastAnimationState.isPlaying;
-        public bool isCompleted => lastAnimationState != null && lastAnimationState.isCompleted;
 
         /// <summary>Plays N times (0 or -1: for ever); null resumes the last animation.</summary>
         public AnimationState Play(string name = null, int playTimes = -1)
@@ -106,7 +103,7 @@ namespace DragonBones
     public class UnityArmatureComponent : MonoBehaviour
     {
         public int sortingOrder;
-        public string armatureName, animationName;
+        public string animationName;
         [NonSerialized] Animation _animation;
         [NonSerialized] Armature _armature;
         [NonSerialized] Dictionary<string, List<ListenerDelegate<EventObject>>> listeners;
@@ -118,7 +115,7 @@ namespace DragonBones
         {
             if (_animation != null) return this;
             _animation = new Animation { owner = this };
-            _armature = new Armature { animation = _animation, name = armatureName };
+            _armature = new Armature { animation = _animation };
             listeners = new Dictionary<string, List<ListenerDelegate<EventObject>>>();
             return this;
         }
@@ -137,7 +134,6 @@ namespace DragonBones
         }
         public void AddEventListener(string type, ListenerDelegate<EventObject> listener) => AddDBEventListener(type, listener);
         public void RemoveEventListener(string type, ListenerDelegate<EventObject> listener) => RemoveDBEventListener(type, listener);
-        public bool HasDBEventListener(string type) => Init().listeners.TryGetValue(type, out var l) && l.Count > 0;
 
         internal void Dispatch(string type, AnimationState state)
         {
