@@ -12,8 +12,7 @@ namespace UnityEngine
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch
     {
-        public int fingerId;
-        public Vector2 position, deltaPosition;
+        public Vector2 position;
         public TouchPhase phase;
     }
 
@@ -22,21 +21,16 @@ namespace UnityEngine
         public static Vector3 mousePosition;
         public static bool multiTouchEnabled = true;
         internal static readonly bool[] held = new bool[3], down = new bool[3], up = new bool[3];
-        internal static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
         internal static readonly List<Touch> touchList = new List<Touch>();
 
         public static bool GetMouseButtonDown(int b) => down[b];
-        public static bool GetMouseButton(int b) => held[b];
         public static bool GetMouseButtonUp(int b) => up[b];
         public static bool GetKeyDown(KeyCode k) => keysDown.Contains(k);
         public static bool GetKey(KeyCode k) => keysHeld.Contains(k);
-        public static bool GetKeyUp(KeyCode k) => keysUp.Contains(k);
-        public static bool GetKeyDown(string k) => GetKeyDown(ParseKey(k));
         public static bool GetKey(string k) => GetKey(ParseKey(k));
-        public static bool anyKeyDown => keysDown.Count > 0 || down.Any(b => b);
         public static int touchCount => touchList.Count;
         public static Touch GetTouch(int i) => touchList[i];
-        public static Touch[] touches => touchList.ToArray();
 
         public static KeyCode ParseKey(string k)
             => Enum.TryParse(k, true, out KeyCode code) ? code : throw new ArgumentException($"Input Key named: {k} is unknown");
@@ -51,14 +45,13 @@ namespace UnityEngine
         public static void SetKey(KeyCode k) { keysDown.Add(k); keysHeld.Add(k); }
         public static void SetTouches(IEnumerable<Vector2> points)
         {
-            int i = 0;
-            foreach (var p in points) touchList.Add(new Touch { fingerId = i++, position = p, phase = TouchPhase.Began });
+            foreach (var p in points) touchList.Add(new Touch { position = p, phase = TouchPhase.Began });
         }
 
         internal static void EndFrame()
         {
             Array.Clear(down, 0, 3); Array.Clear(up, 0, 3);
-            keysUp.Clear(); keysUp.UnionWith(keysDown); keysHeld.ExceptWith(keysDown); keysDown.Clear();
+            keysHeld.ExceptWith(keysDown); keysDown.Clear();
             touchList.Clear();
         }
     }
@@ -71,23 +64,17 @@ namespace UnityEngine
         static bool Portrait => orientation == ScreenOrientation.Portrait || orientation == ScreenOrientation.PortraitUpsideDown;
         public static int width => Portrait ? 1080 : 1920;
         public static int height => Portrait ? 1920 : 1080;
-        public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft, autorotateToLandscapeRight;
-        public static int sleepTimeout;
     }
 
-    public enum RuntimePlatform { WindowsPlayer, LinuxPlayer, Android, IPhonePlayer, WindowsEditor }
     public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, English, Unknown }
 
     public static class Application
     {
         public static bool isEditor => false;
         public static bool isPlaying => true;
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static int targetFrameRate = 50;
         /// <summary>From the environment, as a device's setting: a LANG starting with "zh" is Chinese.</summary>
         public static SystemLanguage systemLanguage
             => (Environment.GetEnvironmentVariable("LANG") ?? "").StartsWith("zh") ? SystemLanguage.ChineseSimplified : SystemLanguage.English;
-        public static string persistentDataPath => Path.GetDirectoryName(PlayerPrefs.File);
         public static void Quit() { Debug.Log("Application.Quit: the game closes"); UnityPlayer.QuitRequested = true; }
         public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
     }
@@ -116,13 +103,9 @@ namespace UnityEngine
         static void Save() => System.IO.File.WriteAllLines(File, Values.Select(kv => Uri.EscapeDataString(kv.Key) + "=" + Uri.EscapeDataString(kv.Value)));
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static int GetInt(string key, int def = 0) => Values.TryGetValue(key, out var v) && int.TryParse(v, out int i) ? i : def;
-        public static float GetFloat(string key, float def = 0) => Values.TryGetValue(key, out var v) && float.TryParse(v, out float f) ? f : def;
         public static string GetString(string key, string def = "") => Values.TryGetValue(key, out var v) ? v : def;
         public static void SetInt(string key, int v) { Values[key] = v.ToString(); Save(); }
-        public static void SetFloat(string key, float v) { Values[key] = v.ToString(); Save(); }
         public static void SetString(string key, string v) { Values[key] = v; Save(); }
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         /// <summary>Host side: forget what was read, so the file is read again.</summary>
         public static void Reload() => values = null;
     }
@@ -156,7 +139,6 @@ namespace UnityEngine
         }
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-        public static Object Load(string path) => Load(path, typeof(Object));
         public static Object Load(string path, Type type)
         {
             string dir = Path.Combine(Root, Path.GetDirectoryName(path) ?? "");
@@ -191,33 +173,24 @@ namespace UnityEngine
         public Rect rect;
         public static Sprite Create(Texture2D tex, Rect rect, Vector2 pivot) => new Sprite { texture = tex, rect = rect, name = tex?.name };
     }
-    public class Shader : Object { }
     public class Material : Object
     {
         public Color color = Color.white;
-        public Texture mainTexture;
-        public Vector2 mainTextureOffset;
-        readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-        public void SetTextureOffset(string name, Vector2 v) { offsets[name] = v; if (name == "_MainTex") mainTextureOffset = v; }
-        public Vector2 GetTextureOffset(string name) => offsets.TryGetValue(name, out var v) ? v : Vector2.zero;
+        public void SetTextureOffset(string name, Vector2 v) { }
     }
 
     public class Renderer : Behaviour
     {
         public int sortingOrder;
-        public string sortingLayerName = "Default";
         [NonSerialized] Material _material;
-        public Material sharedMaterial;
         public Material material { get => _material ??= new Material(); set => _material = value; }
     }
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
     public class MeshRenderer : Renderer { }
-    public class LineRenderer : Renderer { }
 
     public class AudioClip : Object
     {
@@ -242,7 +215,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop, mute, playOnAwake = true;
-        public float volume = 1, pitch = 1;
+        public float pitch = 1;
         [NonSerialized] bool playing;
         [NonSerialized] float start;
         /// <summary>Plays for the clip's length in game time (for ever when looping); says what it plays.</summary>
@@ -254,61 +227,39 @@ namespace UnityEngine
             if (playing) Debug.Log("[sound] " + clip.name + (mute ? " (muted)" : ""));
         }
         public void Stop() { playing = false; }
-        public void Pause() { playing = false; }
-        public void PlayOneShot(AudioClip c) { if (c != null) Debug.Log("[sound] " + c.name); }
     }
     public class AudioListener : Behaviour { }
 
     public class ParticleSystem : Component
     {
         public class ShapeModule { public float radius = 1; }
-        public class MainModule { public float duration = 1; public bool loop; }
         [NonSerialized] ShapeModule _shape;
-        [NonSerialized] MainModule _main;
         public float shapeRadius = 1;
         public ShapeModule shape => _shape ??= new ShapeModule { radius = shapeRadius };
-        public MainModule main => _main ??= new MainModule();
         [NonSerialized] bool? played;
         /// <summary>Playing once played, or from its activation when it plays on awake, until stopped.</summary>
         public bool isPlaying => played ?? playOnAwake && gameObject.activeInHierarchy;
         public bool playOnAwake = true;
         public void Play() { played = true; }
-        public void Play(bool withChildren) => Play();
         public void Stop() { played = false; }
-        public void Stop(bool withChildren) => Stop();
-        public void Pause() { played = false; }
-        public void Clear() { }
     }
 
     public class Animator : Behaviour
     {
         [NonSerialized] public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public float speed = 1;
-        public string lastPlayed;
-        public void Play(string state) { lastPlayed = state; }
-        public void Play(string state, int layer) => Play(state);
         public void SetBool(string n, bool v) { parameters[n] = v; }
-        public void SetTrigger(string n) { parameters[n] = true; }
-        public void SetInteger(string n, int v) { parameters[n] = v; }
-        public void SetFloat(string n, float v) { parameters[n] = v; }
         public bool GetBool(string n) => parameters.TryGetValue(n, out var v) && v is bool b && b;
     }
     public class Animation : Behaviour
     {
         public bool isPlaying { get; private set; }
         public bool Play() { isPlaying = true; return true; }
-        public bool Play(string name) => Play();
-        public void Stop() { isPlaying = false; }
     }
-
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
     public class Camera : Behaviour
     {
         public bool orthographic = true;
-        public float orthographicSize = 5, fieldOfView = 60, depth;
-        public Color backgroundColor;
-        public CameraClearFlags clearFlags;
+        public float orthographicSize = 5, fieldOfView = 60;
         public float aspect => (float)Screen.width / Screen.height;
         static Camera cached;
         public static Camera main
@@ -352,22 +303,14 @@ namespace UnityEngine
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
         public static int NameToLayer(string n) => Array.IndexOf(Names, n);
-        public static string LayerToName(int l) => Names[l];
         public static int GetMask(params string[] names) => names.Select(NameToLayer).Where(l => l >= 0).Aggregate(0, (m, l) => m | 1 << l);
     }
 
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public sealed class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string name) : base(name) { } }
     /// <summary>Off Android, a plain object: calls do nothing and give the default.</summary>
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         public AndroidJavaObject(string name, params object[] args) { }
-        public void Call(string method, params object[] args) { }
-        public T Call<T>(string method, params object[] args) => default;
         public T GetStatic<T>(string field) => default;
-        public void CallStatic(string method, params object[] args) { }
-        public T CallStatic<T>(string method, params object[] args) => default;
-        public void Dispose() { }
     }
 }
