@@ -15,8 +15,6 @@ namespace UnityEngine
         internal bool _destroyed;
         string _name = "";
         public virtual string name { get => _name; set => _name = value; }
-        public int GetInstanceID() => _id;
-        public HideFlags hideFlags;
 
         public static bool operator ==(Object a, Object b)
         {
@@ -30,21 +28,15 @@ namespace UnityEngine
         public override int GetHashCode() => _id;
         public override string ToString() => name + " (" + GetType().Name + ")";
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldStays) where T : Object => (T)Clone(original, parent, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-            => (T)Clone(original, null, (position, rotation));
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-            => (T)Clone(original, parent, (position, rotation));
-        public static Object Instantiate(Object original) => Clone(original, null, null);
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original);
+        public static Object Instantiate(Object original) => Clone(original);
 
-        static Object Clone(Object original, Transform parent, (Vector3, Quaternion)? at)
+        static Object Clone(Object original)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject go = original as GameObject ?? (original as Component)?.gameObject;
             if (go == null) return original; // assets (sprites, clips) are shared
-            var copy = Cloner.CopyHierarchy(go, parent, at);
+            var copy = Cloner.CopyHierarchy(go);
             if (original is GameObject) return copy;
             int index = go.components.IndexOf((Component)original);
             return copy.components[index];
@@ -62,8 +54,6 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static T[] FindObjectsOfType<T>() where T : Object => UnityPlayer.FindObjects(typeof(T)).Cast<T>().ToArray();
     }
-
-    [Flags] public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52 }
 
     public sealed class GameObject : Object
     {
@@ -88,7 +78,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => !_destroyed && active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -102,8 +91,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var r in new[] { req.m_Type0, req.m_Type1 })
-                    if (r != null && GetComponent(r) == null) AddComponent(r);
+                if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             if (type == typeof(Transform) || type == typeof(RectTransform)) return transform;
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
@@ -145,7 +133,6 @@ namespace UnityEngine
             for (var t = transform; t != null; t = t.parent) list.AddRange(t.gameObject.GetComponents<T>());
             return list.ToArray();
         }
-        public void SendMessage(string method, object arg = null) => UnityPlayer.Send(this, method, arg);
 
         public static GameObject Find(string name)
         {
@@ -162,9 +149,6 @@ namespace UnityEngine
             }
             return UnityPlayer.Live().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
-        public static GameObject FindWithTag(string tag) => UnityPlayer.Live().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => UnityPlayer.Live().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
     }
 
     public class Component : Object
@@ -181,7 +165,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
         public T[] GetComponentsInParent<T>() => gameObject.GetComponentsInParent<T>();
-        public void SendMessage(string method, object arg = null) => gameObject.SendMessage(method, arg);
         internal virtual void OnAttached() { }
     }
 
@@ -213,16 +196,7 @@ namespace UnityEngine
             co.Step();
             return co;
         }
-        public Coroutine StartCoroutine(string method)
-            => StartCoroutine((IEnumerator)UnityPlayer.FindMethod(GetType(), method).Invoke(this, null));
-        public void StopCoroutine(Coroutine co) { if (co != null) { co.done = true; coroutines.Remove(co); } }
-        public void StopCoroutine(IEnumerator routine) => StopCoroutine(coroutines.FirstOrDefault(c => c.routine == routine));
-        public void StopCoroutine(string method) { foreach (var c in coroutines.Where(c => c.method == method).ToList()) StopCoroutine(c); }
         public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; coroutines.Clear(); }
-        public void Invoke(string method, float time)
-            => StartCoroutine(UnityPlayer.Delay(time, () => UnityPlayer.Call(this, method)));
-        public void CancelInvoke() => StopAllCoroutines();
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class YieldInstruction { }
@@ -230,8 +204,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator routine;
-        internal readonly string method;
         internal bool done;
         internal readonly int startFrame = Time.frameCount;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -240,8 +212,7 @@ namespace UnityEngine
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            this.owner = owner; this.routine = routine;
-            method = routine?.GetType().Name.Split('>')[0].TrimStart('<');
+            this.owner = owner;
             stack.Push(routine);
         }
 
@@ -251,10 +222,8 @@ namespace UnityEngine
             {
                 case null: return true;
                 case WaitForSeconds _: return Time.time >= waitUntil - 1e-4f;
-                case WaitForSecondsRealtime _: return Time.realtimeSinceStartup >= waitUntil - 1e-4f;
                 case AsyncOperation op: return op.isDone;
                 case Coroutine co: return co.done;
-                case CustomYieldInstruction cy: return !cy.keepWaiting;
                 default: return true;
             }
         }
@@ -272,7 +241,6 @@ namespace UnityEngine
                 if (y is IEnumerator nested) { stack.Push(nested); continue; }
                 waitFor = y;
                 if (y is WaitForSeconds w) waitUntil = Time.time + w.seconds;
-                if (y is WaitForSecondsRealtime wr) waitUntil = Time.realtimeSinceStartup + wr.seconds;
                 return;
             }
             done = true;
@@ -281,25 +249,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float s) { seconds = s; } }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        internal float seconds; public WaitForSecondsRealtime(float s) { seconds = s; }
-        public override bool keepWaiting => false;
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> p; public WaitUntil(Func<bool> p) { this.p = p; }
-        public override bool keepWaiting => !p();
-    }
 
     public enum Space { World, Self }
 
@@ -336,8 +285,6 @@ namespace UnityEngine
         public Transform GetChild(int i) => children[i];
         public int GetSiblingIndex() => _parent == null ? 0 : _parent.children.IndexOf(this);
         public void SetAsLastSibling() { if (_parent != null) { _parent.children.Remove(this); _parent.children.Add(this); } }
-        public void SetAsFirstSibling() { if (_parent != null) { _parent.children.Remove(this); _parent.children.Insert(0, this); } }
-        public void SetSiblingIndex(int i) { if (_parent != null) { _parent.children.Remove(this); _parent.children.Insert(Math.Min(i, _parent.children.Count), this); } }
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
         public Transform Find(string path)
         {
@@ -349,7 +296,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string path) => Find(path);
         public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t._parent) if (t == p) return true; return false; }
 
         public Vector3 TransformPoint(Vector3 p)
@@ -364,7 +310,6 @@ namespace UnityEngine
             p = Quaternion.Inverse(localRotation) * (p - localPosition);
             return new Vector3(Div(p.x, localScale.x), Div(p.y, localScale.y), Div(p.z, localScale.z));
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
         public Vector3 position
         {
@@ -381,48 +326,35 @@ namespace UnityEngine
         public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
-        public Vector3 forward => rotation * Vector3.forward;
 
-        public void Translate(Vector3 d) => Translate(d, Space.Self);
-        public void Translate(Vector3 d, Space space) => position += space == Space.World ? d : rotation * d;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
         public void Rotate(Vector3 euler) => Rotate(euler, Space.Self);
         public void Rotate(Vector3 euler, Space space)
         {
             var q = Quaternion.Euler(euler);
             if (space == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
         }
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-        public void LookAt(Vector3 p) { }
     }
 
     /// <summary>Every object's transform is one: UI code reads anchoredPosition and sizeDelta.</summary>
     public sealed class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(1, 1);
-        public Vector2 pivot = new Vector2(0.5f, 0.5f), anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f);
         public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        public Rect rect => new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y);
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1;
+        public Type m_Type0;
         public RequireComponent(Type t) { m_Type0 = t; }
-        public RequireComponent(Type t, Type t1) { m_Type0 = t; m_Type1 = t1; }
     }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
 
     /// <summary>Instantiate's deep copy: serialized fields copied, references inside the copied hierarchy re-pointed.</summary>
     static class Cloner
     {
-        internal static GameObject CopyHierarchy(GameObject src, Transform parent, (Vector3 pos, Quaternion rot)? at)
+        internal static GameObject CopyHierarchy(GameObject src)
         {
             var map = new Dictionary<Object, Object>();
             var pairs = new List<(Component, Component)>();
@@ -433,8 +365,6 @@ namespace UnityEngine
             UnityPlayer.loading = loading;
             copy.isAsset = false;
             copy.name = src.name + "(Clone)";
-            copy.transform.SetParent(parent, false);
-            if (at != null) { copy.transform.position = at.Value.pos; copy.transform.rotation = at.Value.rot; }
             if (!loading && copy.activeInHierarchy) UnityPlayer.ActiveChanged(copy, true);
             return copy;
         }

@@ -169,8 +169,6 @@ namespace UnityEngine
                 if (!mb._destroyed && mb.awoken && mb.enabled) Call(mb, name, arg);
         }
 
-        internal static IEnumerator Delay(float t, Action a) { yield return new WaitForSeconds(t); a(); }
-
         internal static void ComponentAdded(Component c)
         {
             if (loading || !(c is MonoBehaviour mb) || !c.gameObject.activeInHierarchy) return;
