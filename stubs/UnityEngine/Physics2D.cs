@@ -18,7 +18,6 @@ namespace UnityEngine
     }
 
     public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-    public enum ForceMode2D { Force, Impulse }
     [Flags]
     public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezePosition = 3, FreezeAll = 7 }
 
@@ -26,28 +25,24 @@ namespace UnityEngine
     {
         public RigidbodyType2D bodyType;
         public Vector2 velocity;
-        public float angularVelocity, gravityScale = 1, mass = 1, drag, angularDrag;
+        public float gravityScale = 1, mass = 1;
         public RigidbodyConstraints2D constraints;
         public bool simulated = true;
         public bool freezeRotation { get => (constraints & RigidbodyConstraints2D.FreezeRotation) != 0; set => constraints |= RigidbodyConstraints2D.FreezeRotation; }
         [NonSerialized] internal Vector2? moveTo;
-        public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
         public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
         public void MovePosition(Vector2 p) { moveTo = p; }
-        public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
+        public void AddForce(Vector2 f)
         {
             if (bodyType != RigidbodyType2D.Dynamic) return;
-            velocity += mode == ForceMode2D.Impulse ? f / mass : f / mass * Time.fixedDeltaTime;
+            velocity += f / mass * Time.fixedDeltaTime;
         }
-        public void Sleep() { }
-        public void WakeUp() { }
     }
 
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
         public Vector2 offset;
-        public PhysicsMaterial2D sharedMaterial;
         internal virtual Vector2 LocalSize => Vector2.one;
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
         public Bounds bounds
@@ -70,39 +65,25 @@ namespace UnityEngine
     }
     /// <summary>Counts as its box, given as size.</summary>
     public class PolygonCollider2D : BoxCollider2D { }
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius = 0.5f;
-        internal override Vector2 LocalSize => new Vector2(radius * 2, radius * 2);
-    }
-    public class CapsuleCollider2D : BoxCollider2D { }
-    public class PhysicsMaterial2D : Object { public float bounciness, friction; }
 
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
-        public Rigidbody2D rigidbody => collider.attachedRigidbody;
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
-        public Vector2 relativeVelocity { get; internal set; }
-        public ContactPoint2D[] contacts { get; internal set; }
     }
-    public struct ContactPoint2D { public Vector2 point, normal; }
 
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
         public Transform transform => collider?.transform;
-        public Rigidbody2D rigidbody => collider?.attachedRigidbody;
         public static implicit operator bool(RaycastHit2D h) => h.collider != null;
     }
 
     public static class Physics2D
     {
         public static Vector2 gravity = new Vector2(0, -9.81f);
-        public const int AllLayers = -1, IgnoreRaycastLayer = 4;
+        public const int AllLayers = -1;
         const float Touch = 0.01f;
         static Dictionary<(Collider2D, Collider2D), bool> contacts = new Dictionary<(Collider2D, Collider2D), bool>();
 
@@ -127,14 +108,12 @@ namespace UnityEngine
         public static Collider2D OverlapPoint(Vector2 p) => TopmostAt(p);
         public static Collider2D OverlapPoint(Vector2 p, int layerMask) => TopmostAt(p, layerMask);
         public static Collider2D[] OverlapPointAll(Vector2 p) => Colliders().Where(c => Simulated(c) && c.OverlapPoint(p)).ToArray();
-        public static Collider2D OverlapCircle(Vector2 p, float r, int mask = AllLayers)
-            => Colliders().FirstOrDefault(c => (mask & 1 << c.gameObject.layer) != 0 && Overlap(c.bounds, new Bounds(p, new Vector3(2 * r, 2 * r)), 0));
 
         /// <summary>Along the view: the collider under the ray's point.</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = AllLayers)
         {
             var c = TopmostAt(origin, layerMask);
-            return new RaycastHit2D { collider = c, point = origin };
+            return new RaycastHit2D { collider = c };
         }
 
         static bool Overlap(Bounds a, Bounds b, float tol)
@@ -153,7 +132,6 @@ namespace UnityEngine
                 if (rb.bodyType == RigidbodyType2D.Dynamic)
                 {
                     rb.velocity += gravity * rb.gravityScale * dt;
-                    if (rb.drag > 0) rb.velocity *= Math.Max(0, 1 - rb.drag * dt);
                     if ((rb.constraints & RigidbodyConstraints2D.FreezePositionX) != 0) rb.velocity.x = 0;
                     if ((rb.constraints & RigidbodyConstraints2D.FreezePositionY) != 0) rb.velocity.y = 0;
                     delta = rb.moveTo.HasValue ? rb.moveTo.Value - (Vector2)rb.transform.position : rb.velocity * dt;
@@ -259,12 +237,10 @@ namespace UnityEngine
 
         static void Collide(Collider2D a, Collider2D b, string msg)
         {
-            Vector2 va = a.attachedRigidbody?.velocity ?? Vector2.zero, vb = b.attachedRigidbody?.velocity ?? Vector2.zero;
-            Vector2 point = (a.bounds.center + b.bounds.center) * 0.5f;
             foreach (var g in Receivers(a).ToList())
-                UnityPlayer.Send(g, msg, new Collision2D { collider = b, otherCollider = a, relativeVelocity = vb - va, contacts = new[] { new ContactPoint2D { point = point } } });
+                UnityPlayer.Send(g, msg, new Collision2D { collider = b });
             foreach (var g in Receivers(b).ToList())
-                UnityPlayer.Send(g, msg, new Collision2D { collider = a, otherCollider = b, relativeVelocity = va - vb, contacts = new[] { new ContactPoint2D { point = point } } });
+                UnityPlayer.Send(g, msg, new Collision2D { collider = a });
         }
     }
 }
