@@ -9,26 +9,13 @@ using UnityEngine.UI;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
     public class UnityEvent
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction a) => listeners.Add(a);
-        public void RemoveListener(UnityAction a) => listeners.Remove(a);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke() { foreach (var l in listeners.ToList()) l(); }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0>
-    {
-        readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> a) => listeners.Add(a);
-        public void RemoveListener(UnityAction<T0> a) => listeners.Remove(a);
-        public void RemoveAllListeners() => listeners.Clear();
-        public void Invoke(T0 arg) { foreach (var l in listeners.ToList()) l(arg); }
     }
 }
 
@@ -41,14 +28,7 @@ namespace UnityEngine
         public RenderMode renderMode;
         public int sortingOrder;
         public Camera worldCamera;
-        public bool overrideSorting;
         public Canvas rootCanvas { get { Canvas c = this; for (var t = transform.parent; t != null; t = t.parent) { var p = t.GetComponent<Canvas>(); if (p != null) c = p; } return c; } }
-    }
-
-    public class CanvasGroup : Behaviour
-    {
-        public float alpha = 1;
-        public bool interactable = true, blocksRaycasts = true;
     }
 
     /// <summary>The pointer of each frame: UI handlers first, else OnMouseDown/Drag/Up on the topmost collider.</summary>
@@ -99,7 +79,6 @@ namespace UnityEngine
                 .Where(gr => gr.enabled && gr.raycastTarget && !gr._destroyed)
                 .Select(gr => (gr, canvas: gr.GetComponentInParent<Canvas>()))
                 .Where(x => x.canvas != null && x.canvas.enabled && (within == null || x.canvas.rootCanvas == within.rootCanvas))
-                .Where(x => x.gr.GetComponentsInParent<CanvasGroup>().All(g => g.blocksRaycasts))
                 .Where(x => ScreenRect((RectTransform)x.gr.transform).Contains(screen))
                 .ToList();
             hits.Sort((x, y) =>
@@ -192,8 +171,6 @@ namespace UnityEngine.EventSystems
         void OnEnable() { current = this; }
         void OnDisable() { if (current == this) current = null; }
         public bool IsPointerOverGameObject() => Pointer.HitsAt(Input.mousePosition).Count > 0;
-        public bool IsPointerOverGameObject(int pointerId) => IsPointerOverGameObject();
-        public GameObject currentSelectedGameObject => null;
     }
     public class BaseInputModule : UIBehaviour { }
     public class StandaloneInputModule : BaseInputModule { }
@@ -205,17 +182,12 @@ namespace UnityEngine.EventSystems
     }
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
-        public Vector2 position, pressPosition, delta;
-        public int pointerId = -1;
-        public InputButton button;
-        public GameObject pointerPress, pointerEnter;
+        public Vector2 position, pressPosition;
         public PointerEventData(EventSystem es) : base(es) { }
     }
     public struct RaycastResult
     {
         public GameObject gameObject;
-        public float distance;
     }
 
     public interface IEventSystemHandler { }
@@ -226,24 +198,9 @@ namespace UnityEngine.EventSystems
     public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData e); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData e); }
 
-    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag }
-
-    public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler, IPointerEnterHandler, IPointerExitHandler
+    public class EventTrigger : MonoBehaviour, IPointerClickHandler
     {
-        [Serializable] public class TriggerEvent : Events.UnityEvent<BaseEventData> { }
-        [Serializable]
-        public class Entry
-        {
-            public EventTriggerType eventID = EventTriggerType.PointerClick;
-            public TriggerEvent callback = new TriggerEvent();
-        }
-        public List<Entry> triggers = new List<Entry>();
-        void Fire(EventTriggerType t, BaseEventData e) { foreach (var en in triggers.Where(x => x.eventID == t).ToList()) en.callback.Invoke(e); }
-        public virtual void OnPointerDown(PointerEventData e) => Fire(EventTriggerType.PointerDown, e);
-        public virtual void OnPointerUp(PointerEventData e) => Fire(EventTriggerType.PointerUp, e);
-        public virtual void OnPointerClick(PointerEventData e) => Fire(EventTriggerType.PointerClick, e);
-        public virtual void OnPointerEnter(PointerEventData e) => Fire(EventTriggerType.PointerEnter, e);
-        public virtual void OnPointerExit(PointerEventData e) => Fire(EventTriggerType.PointerExit, e);
+        public virtual void OnPointerClick(PointerEventData e) { }
     }
 }
 
@@ -254,31 +211,21 @@ namespace UnityEngine.UI
         public Color color = Color.white;
         public bool raycastTarget = true;
         public Material material;
-        public RectTransform rectTransform => (RectTransform)transform;
         public void SetNativeSize() { }
     }
     public class MaskableGraphic : Graphic { }
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-        public Sprite sprite, overrideSprite;
-        public Type type;
-        public float fillAmount = 1;
-        public bool preserveAspect;
+        public Sprite sprite;
     }
-    public class RawImage : MaskableGraphic { public Texture texture; }
-    public class Font : Object { }
     public class Text : MaskableGraphic
     {
         public string text = "";
-        public int fontSize = 14;
-        public Font font;
     }
 
     public class Selectable : UIBehaviour
     {
         public bool interactable = true;
-        public Graphic targetGraphic;
         public Image image => GetComponent<Image>();
     }
     public class Button : Selectable, IPointerClickHandler
@@ -290,21 +237,10 @@ namespace UnityEngine.UI
             if (interactable && isActiveAndEnabled) onClick.Invoke();
         }
     }
-    public class Toggle : Selectable, IPointerClickHandler
-    {
-        [Serializable] public class ToggleEvent : Events.UnityEvent<bool> { }
-        public ToggleEvent onValueChanged = new ToggleEvent();
-        bool _isOn;
-        public bool isOn { get => _isOn; set { if (_isOn != value) { _isOn = value; onValueChanged.Invoke(value); } } }
-        public void OnPointerClick(PointerEventData e) { if (interactable) isOn = !isOn; }
-    }
 
     public class CanvasScaler : UIBehaviour
     {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-        public ScaleMode uiScaleMode;
         public Vector2 referenceResolution = new Vector2(800, 600);
-        public float matchWidthOrHeight;
     }
 
     public class GraphicRaycaster : BaseRaycaster
