@@ -67,7 +67,6 @@ namespace UnityEngine
             Time.frameCount++;
             Time.unscaledDeltaTime = Step;
             Time.realtimeSinceStartup += Step;
-            Time.unscaledTime += Step;
             Time.deltaTime = Step * Time.timeScale;
             Time.time += Time.deltaTime;
 
@@ -76,7 +75,6 @@ namespace UnityEngine
             while (fixedAccumulator >= Step - 1e-6f)
             {
                 fixedAccumulator -= Step;
-                Time.fixedTime += Step;
                 ForEach("FixedUpdate");
                 Physics2D.Simulate(Step);
             }
@@ -292,8 +290,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
-        public static float unscaledTime { get; internal set; }
-        public static float fixedTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static float fixedDeltaTime = UnityPlayer.Step;
         public static int frameCount { get; internal set; }
@@ -302,13 +298,7 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => UnityPlayer.Output(message?.ToString() ?? "Null");
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-        public static void LogWarning(object message) => Log(message);
         public static void LogError(object message) => Log(message);
-        public static void LogError(object message, Object context) => Log(message);
-        public static void LogException(Exception e) => UnityPlayer.LogException(e);
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
     }
 }
 
@@ -317,15 +307,11 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex => 0;
     }
-
-    public enum LoadSceneMode { Single, Additive }
 
     public static class SceneManager
     {
         public static void LoadScene(string name) => UnityPlayer.RequestScene(name);
-        public static void LoadScene(string name, LoadSceneMode mode) => UnityPlayer.RequestScene(name);
         public static AsyncOperation LoadSceneAsync(string name) => UnityPlayer.RequestSceneAsync(name);
         public static Scene GetActiveScene() => new Scene { name = UnityPlayer.activeScene };
     }
