@@ -59,7 +59,6 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true, dontDestroy, isAsset;
-        internal int sceneSerial;
         public string tag = "Untagged";
         public int layer;
         public Transform transform { get; internal set; }
