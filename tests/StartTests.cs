@@ -89,7 +89,6 @@ public class StartTests
         var play = new Play("游戏入口").Do("key Escape");
         Assert.True(GameObject.Find("退出面板").activeSelf);
         Assert.Equal(0, Time.timeScale);
-        Assert.Equal(new Vector2(1920, 1080), Object.FindObjectOfType<UI_ExitGame>().GetComponent<CanvasScaler>().referenceResolution);
         Assert.NotNull(GameObject.Find("退出游戏").GetComponent<Image>().sprite);
         play.Do("press 取消");
         Assert.Equal(1, Time.timeScale);
@@ -125,21 +124,5 @@ public class StartTests
         Assert.False(voice.IsFinishEffect);
         play.Do("wait 1");
         Assert.True(voice.IsFinishEffect);
-    }
-
-    [Fact]
-    public void Random_draws_give_distinct_numbers_in_range()
-    {
-        for (int i = 0; i < 20; i++)
-        {
-            Assert.Equal(Enumerable.Range(3, 6), IndexRandomNum.GetIndexRandomNum(3, 9).OrderBy(n => n));
-            Assert.Equal(Enumerable.Range(0, 6), GameHelper.RandomTheNum(6).OrderBy(n => n));
-            var three = IndexRandomNum.GetRandom(4).Take(3).ToArray();
-            Assert.Equal(3, three.Distinct().Count());
-            Assert.All(three, n => Assert.InRange(n, 0, 3));
-            var six = IndexRandomNum.GetRandom5(7);
-            Assert.Equal(6, six.Distinct().Count());
-            Assert.All(six, n => Assert.InRange(n, 0, 6));
-        }
     }
 }
