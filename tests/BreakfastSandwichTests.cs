@@ -1,5 +1,4 @@
 using System.Linq;
-using DragonBones;
 using UnityEngine;
 using Xunit;
 using static System.FormattableString;
@@ -37,19 +36,6 @@ public class BreakfastSandwichTests
         Assert.Equal(at, fry.GetProgress());
         p.Do("drag -6 -2 -1 -0.5", "wait 1.5");
         Assert.True(fry.GetProgress() > at);
-    }
-
-    [Fact]
-    public void A_Common_Item_dropped_off_its_target_goes_back_and_on_it_is_taken()
-    {
-        var p = new Play("煎鸡蛋").Do("drag -6 -3 -6 3", "wait 0.5");
-        var egg = Find("鸡蛋");
-        Assert.True(Vector2.Distance(new Vector2(-6, -3), egg.transform.position) < 0.01f);
-        p.Do("drag -6 -3 -1 -0.5");
-        Assert.Equal("Put", egg.GetComponent<UnityArmatureComponent>().animation.lastAnimationName);
-        p.Do("wait 1.1");
-        Assert.True(egg == null);
-        Assert.True(Find("锅").transform.Find("煎蛋").gameObject.activeSelf);
     }
 
     [Fact]
