@@ -106,8 +106,6 @@ public static class BreakfastSandwich
     static void Toast()
     {
         Room();
-        Obj("多士炉", 0, -1.5f).Sprite();
-        Obj("盘子", -7, -4).Sprite();
         var knob = Obj("开关", 2.5f, -2);
         knob.Sprite();
         knob.Box(1, 1, true);
@@ -166,7 +164,6 @@ public static class BreakfastSandwich
     {
         Room();
         var sandwich = Obj("三明治摆盘");
-        Obj("盘子", sandwich.transform).Sprite();
         Piece(sandwich, "三明治1", -6, 2, -1.2f, 0.6f);
         Piece(sandwich, "三明治2", -6, -2, 1.2f, 0.6f);
         Piece(sandwich, "番茄", 6, 2, 0, -1.5f);
@@ -180,7 +177,6 @@ public static class BreakfastSandwich
         press._goBlueBerry.SetActive(false);
 
         var sticks = Obj("油条摆盘");
-        Obj("盘子", sticks.transform).Sprite();
         Piece(sticks, "油条1", -6, 1, -0.8f, 0);
         Piece(sticks, "油条2", 6, 1, 0.8f, 0);
         Obj("BaiPanMgr").Add<BaiPanMgr>()._preBaiPanDishes = new[] { Prefab(sandwich), Prefab(sticks) };

@@ -8,7 +8,6 @@ public static class CheckIn
     static void Level()
     {
         Room();
-        Obj("前台").Sprite();
         Obj("爱心", -4, 1).Add<ParticleSystem>().playOnAwake = false;
         Obj("彩带", 0, 5).Add<ParticleSystem>().playOnAwake = false;
 

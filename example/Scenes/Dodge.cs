@@ -12,7 +12,6 @@ public static class Dodge
         MainCamera();
         EventSystem();
         Voice();
-        Obj("背景").Sprite();
         var doors = new[] { Obj("门左", -18.5f, 0), Obj("门右", 18.5f, 0) };
         foreach (var d in doors) d.Sprite(5);
         Obj("DodgeManager").Add<DodgeManager>()

@@ -8,7 +8,6 @@ public static class FireDrill
     static void Masks()
     {
         Room();
-        Obj("背景").Sprite();
         var monkey = MaskStep("猴子", true);
         monkey.Add<TheMonkeyMaskMgr>().Set("_maskBack", monkey.transform.Find("面具后")).Set("_maskBone", monkey.transform.Find("面具"));
         var deer = MaskStep("小鹿", false);
@@ -49,7 +48,6 @@ public static class FireDrill
     static void Evacuation()
     {
         Room(size: 7);
-        Obj("背景").Sprite();
         var container = Obj("Roles");
         var front = Obj("大宝正面", container.transform, active: false);
         front.Armature();

@@ -13,7 +13,6 @@ public static class Phone
     {
         Room();
         LayerMask.Names[PartLayer] = "PhoneItem";
-        Obj("黑夜房间").Sprite();
 
         // the four parts, on a layer of their own, placed by FindItemMgr at four of nine places (three rows of three)
         var items = new GameObject[Parts.Length];

@@ -8,7 +8,6 @@ public static class RepairAirCondition
     static void Layout()
     {
         Build.Room();
-        Obj("背景").Sprite();
 
         // the unit on the wall: its drawer, the filter inside (shown once the cover is off) and the wind below
         var unit = Obj("空调", -1.5f, 1.5f);

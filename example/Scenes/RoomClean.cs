@@ -8,7 +8,6 @@ public static class RoomClean
     static void Scene()
     {
         Room(size: 5.2f);
-        Obj("客房").Sprite();
         var staticBed = Obj("床", -3, 1);
         staticBed.Armature("Idle");
         var cleanBed = Obj("干净的床", -3, 1, active: false);

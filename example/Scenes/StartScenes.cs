@@ -12,7 +12,6 @@ public static class StartScenes
         MainCamera();
         EventSystem();
         Voice();
-        Obj("背景").Sprite();
 
         var canvas = Canvas();
         var startAnim = Obj("开场动画", 0, 0, canvas.transform, active: false);
@@ -74,7 +73,6 @@ public static class StartScenes
         MainCamera(8, -0.2f, 1.6f);
         EventSystem();
         Voice();
-        Obj("大厅").Sprite();
         var mgr = Obj("SelectGameMgr").Add<SelectGameMgr>();
         var screen = Obj("显示器", 3.22f, -4.5f);
         screen.Armature("Idle");
