@@ -27,7 +27,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
             //如果处于编辑器模式，单例要销毁
             if (Application.isEditor && !Application.isPlaying)
             {
-                Destroy(instance);
+                DestroyImmediate(instance);
                 instance = null;
             }
             return instance;

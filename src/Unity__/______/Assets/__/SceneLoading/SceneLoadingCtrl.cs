@@ -39,7 +39,7 @@ public class SceneLoadingCtrl : MonoBehaviour {
         int targetProgress = 0;
         if (_async.progress < 0.9f)
         {
-            targetProgress = (int)_async.progress * 100;
+            targetProgress = (int)(_async.progress * 100);
         }
         else
         {
