@@ -23,6 +23,8 @@ public class SushiTests
         Assert.Contains("[sound] 小游戏通关", play.Log);
         Assert.True(GameObject.Find("恭喜通关").activeSelf);
         Assert.Equal(2, PlayerPrefs.GetInt("huarongdaoLevel"));
+        play.Do("wait 60");                                  // the clock's end does not fail a solved level
+        Assert.DoesNotContain("小游戏失败", play.Log);
     }
 
     [Fact]

@@ -83,6 +83,7 @@ public class LevelManager : MonoBehaviour {
     public void NextLevel()
     {
         _isTime = false;
+        Singleton<CountTimer>.Instance.RemoveTimer("总时间");
         curLevel++;
      
         if (curLevel > prefLevels.Length)
