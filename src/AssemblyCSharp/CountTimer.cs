@@ -31,8 +31,9 @@ public class CountTimer : Singleton<CountTimer> {
 
     // Update is called once per frame
     void Update () {
-        foreach (TimerEvent item in listTimers)
+        foreach (TimerEvent item in listTimers.ToArray())
         {
+            if (!listTimers.Contains(item)) continue;
             item.curTime -= Time.deltaTime;
             if(item.curTime <= 0)
             {
@@ -45,7 +46,6 @@ public class CountTimer : Singleton<CountTimer> {
                 else
                 {
                     RemoveTimer(item);
-                    break;
                 }
             }
         }
