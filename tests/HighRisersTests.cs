@@ -67,6 +67,7 @@ public class HighRisersTests
     public void A_tap_climbs_exactly_one_floor_and_a_tap_on_pause_climbs_none()
     {
         var play = Level(1);
+        Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);    // upright, as the device is held
         Assert.Equal(-2.8f, Runner.position.y, 3);
         Tap(play);
         Assert.Equal(-1.3f, Runner.position.y, 3);

@@ -37,7 +37,7 @@ public class HighRisersManager : MonoBehaviour
 
     void Start()
     {
-        Screen.orientation = ScreenOrientation.PortraitUpsideDown;
+        Screen.orientation = ScreenOrientation.Portrait;
         _bg = GameObject.Find("BG").GetComponent<HighRisersBG>();
         _ui = GameObject.Find("Canvas").GetComponent<HighRisersUI>();
         _player = GameObject.Find("Player").GetComponent<HighRisersPlayer>();
