@@ -44,6 +44,7 @@ public class TipsDirection : Singleton<TipsDirection> {
 
     public void Show(Vector2 pos, TipsDirectionType type)
     {
+        this.type = type;
         animator.enabled = true;
         switch (type)
         {
