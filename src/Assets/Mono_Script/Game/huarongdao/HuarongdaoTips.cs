@@ -67,7 +67,7 @@ public class HuarongdaoTips : Singleton<HuarongdaoTips> {
 
         textTips.enabled = false;
 
-        firstRun = true;
+        firstRun = false;
         PlayerPrefs.SetString("runHuarongdao", "true");
     }
 }
