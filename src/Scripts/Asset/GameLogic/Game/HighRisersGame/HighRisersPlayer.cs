@@ -533,7 +533,7 @@ public class HighRisersPlayer : MonoBehaviour
                     fragment.transform.parent = collision.transform;
                     fragment.transform.localPosition = new Vector3(0, -0.2f, 0);
                 }
-                collision.gameObject.GetComponent<SpriteRenderer>().material.DOFade(0.5f, 0.5f).SetLoops(-1);
+                collision.gameObject.GetComponent<SpriteRenderer>().DOFade(0.5f, 0.5f).SetLoops(-1);
                 Destroy(collision.gameObject, _droptime);
             }
         }
