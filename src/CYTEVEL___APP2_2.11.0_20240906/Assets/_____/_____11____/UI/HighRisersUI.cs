@@ -132,6 +132,7 @@ public class HighRisersUI : MonoBehaviour
     {
         _levelDB.RemoveDBEventListener("complete", OnIdle);
         var levelDB = _levelbtns[levelindex].transform.GetComponentInChildren<DragonBones.UnityArmatureComponent>();
+        levelDB.RemoveDBEventListener("complete", OnIdle);
         levelDB.animation.Play("Unlock", 1);
         levelDB.AddDBEventListener("complete", Unlock);
     }
