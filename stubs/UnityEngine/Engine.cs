@@ -308,9 +308,10 @@ namespace UnityEngine
 
     public sealed class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string name) : base(name) { } }
     /// <summary>Off Android, a plain object: calls do nothing and give the default.</summary>
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         public AndroidJavaObject(string name, params object[] args) { }
         public T GetStatic<T>(string field) => default;
+        public void Dispose() { }
     }
 }

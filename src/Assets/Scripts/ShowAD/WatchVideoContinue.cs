@@ -46,7 +46,7 @@ public class WatchVideoContinue : MonoBehaviour
 
     public void WatchVideo()
     {
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         ajc = jc.GetStatic<AndroidJavaObject>("currentActivity");
         Debug.Log("看广告继续");
     }
@@ -95,7 +95,7 @@ public class WatchVideoContinue : MonoBehaviour
     private void Start()
     {
         Debug.Log(2222);
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         ajc = jc.GetStatic<AndroidJavaObject>("currentActivity");
 
         _continuebtn[0].onClick.AddListener(delegate ()
