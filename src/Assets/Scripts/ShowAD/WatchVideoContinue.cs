@@ -151,7 +151,7 @@ public class WatchVideoContinue : MonoBehaviour
             {
                 _continuebtn[0].transform.DOLocalRotate(new Vector3(0, 0, 20), 0.3f).onComplete = () =>
                 {
-                    SetContinue();
+                    if (_continueUI.activeSelf) SetContinue();
                 };
                 _continuebtn[2].gameObject.SetActive(false);
             };
