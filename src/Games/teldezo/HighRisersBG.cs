@@ -110,7 +110,7 @@ public class HighRisersBG : MonoBehaviour
                 {
                     GameObject dej = new GameObject("decorates");
                     SpriteRenderer sprite = dej.AddComponent<SpriteRenderer>();
-                    sprite.sprite = Instantiate(_decorates[UnityEngine.Random.Range(0, _decorates.Length)]);
+                    sprite.sprite = _decorates[UnityEngine.Random.Range(0, _decorates.Length)];
                     sprite.sortingOrder = 11;
                     dej.transform.parent = goj.transform;
                     dej.transform.localPosition = new Vector3( UnityEngine.Random.Range(-3.5f,3.5f),0f);
