@@ -50,6 +50,16 @@ public class CheckInTests
         Assert.NotNull(GameObject.Find("房卡普通"));
     }
 
+    [Fact]
+    public void The_card_slot_does_nothing_before_a_card_is_printed_nor_while_and_after_it_is_handed_over()
+    {
+        // the slot tapped first, then the card tapped again as it flies off, then the slot when the next guest stands there
+        var play = new Play("办理登记").Do("wait 4.5", Slot, IdCard, "wait 5", At[0], "wait 3", At[1], "wait 3.5", Slot, "click 5 -3", "wait 12", Slot, "wait 4");
+
+        Assert.DoesNotContain("Exception", play.Log);
+        Assert.NotNull(GameObject.Find("客人2(Clone)"));
+    }
+
     [Theory]
     [InlineData(0, "房卡普通", "PrintRegular")]
     [InlineData(1, "房卡猴子", "PrintMonkey")]

@@ -194,6 +194,11 @@ public class CheckInMgr : MonoBehaviour
 
     private void ClickRoomCard()
     {
+        if (_curCard == null)
+        {
+            return;
+        }
+        _isFreezing = true;
         _roomCardBone.animation.Play("Static", 1);
         _curCard.SetActive(true);
         //关闭提示
@@ -248,6 +253,7 @@ public class CheckInMgr : MonoBehaviour
     private void CreateRole()
     {
         _curRole = Instantiate(_roles[_index]);
+        _isFreezing = false;
         SingletonMono<WaitToDoSomething>.Instance.WaitForTimeToDo(2f, () =>
         {
             VoiceManager.Instance.PlayVoices("欢迎光临");
