@@ -8,6 +8,9 @@ public class BreadOnClick : MonoBehaviour
 
     private void OnMouseDown()
     {
+        if (_isClick)
+            return;
+
         Debug.Log("点中面包音效");
         Singleton<AudioManager>.Instance.PlayEffect("碰2");
 
