@@ -44,8 +44,8 @@ public class BreakfastSandwichTests
     {
         var p = new Play("烤面包").Do("wait 3", "click 2.5 -2");
         Assert.DoesNotContain("面包弹起", p.Log);
-        p.Do("wait 2", "click 2.5 -2", "wait 0.3", "click 0 0.5", "click 0 0.5", "wait 2.2");
-        Assert.DoesNotContain("完成烤面包", p.Log);                                    // the slice clicked twice: one slice
+        p.Do("wait 2", "click 2.5 -2", "click 2.5 -2", "wait 0.3", "click 0 0.5", "click 0 0.5", "wait 2.2");
+        Assert.DoesNotContain("完成烤面包", p.Log);                                    // the switch and the slice clicked twice: one slice
         p.Do("wait 8", "wait 3.5");
         Assert.Contains("面包弹起", p.Log);
         Assert.Contains("时间到", p.Log);

@@ -5,7 +5,7 @@ public class BreadBtnClick : MonoBehaviour
 {
     private void OnMouseDown()
     {
-        if (BakeBreadMgr.Instance.AngleZ < -90 && BakeBreadMgr.Instance.AngleZ > -135)
+        if (BakeBreadMgr.Instance.IsStart && BakeBreadMgr.Instance.AngleZ < -90 && BakeBreadMgr.Instance.AngleZ > -135)
         {
             // 多士炉启动开关
             Debug.Log("点击开关音效");
