@@ -72,7 +72,8 @@ public class BreakfastSandwichTests
         foreach (var f in new[] { "生菜", "煎蛋", "火腿" }) p.Do(DragTo(Find(f), 0, 0), "wait 1.5");
         p.Do("wait 2", Butter, ButterBack, "wait 3.5");
         foreach (var f in new[] { "芝士", "面包片" }) p.Do(DragTo(Find(f), 0, 0), "wait 1.5");
-        p.Do("wait 2", "drag 0 2 0 -1.5", "wait 1.5");
+        for (int i = 0; i < 40 && Find("切三明治(Clone)") == null; i++) p.Do("wait 0.1");  // the knife cut as soon as it shows
+        p.Do("drag 0 2 0 -1.5", "wait 1.5");
         Assert.Contains("完成涂拼\n", p.Log);
         Assert.Contains("完成涂拼切\n[message] ShowGameOverEffect TheLastStep\n[message] SHOW_PROGRESS 摆盘", p.Log);
     }

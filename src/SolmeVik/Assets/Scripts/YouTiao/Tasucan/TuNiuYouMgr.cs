@@ -73,8 +73,11 @@ public class TuNiuYouMgr : MonoBehaviour
             }
             SingletonMono<WaitToDoSomething>.Instance.WaitForTimeToDo(2, () =>
             {
-                Destroy(_goCurStep.gameObject);
-                _goCurStep = Instantiate(_stepArr[_index]);
+                if (_index != 4)
+                {
+                    Destroy(_goCurStep.gameObject);
+                    _goCurStep = Instantiate(_stepArr[_index]);
+                }
                 Camera.main.DOOrthoSize(cameraScale, 1);
             });
         }
