@@ -257,7 +257,7 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
                     mV21616.x = mV2.x - disToObjTouch.x;
                     mV21616.y = mV2.y - disToObjTouch.y;
                     objWith.transform.position = mV21616;
-                    cutLength += Mathf.Abs(mV22.x* mV22.x + mV22.y* mV22.y);
+                    cutLength += mV22.magnitude;
 
                 }
                 else
@@ -272,7 +272,7 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
                     mV2104.x = mV2.x - disToObjTouch.x;
                     mV2104.y = mV2.y - disToObjTouch.y;
                     objWith.transform.position = mV2104;
-                    cutLength += Mathf.Abs(mV22.x * mV22.x + mV22.y * mV22.y);
+                    cutLength += mV22.magnitude;
                 }
                 else
                 {
