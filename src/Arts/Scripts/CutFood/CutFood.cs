@@ -474,14 +474,14 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
             {
                 //刀是要在食材上面切才行的
                 lastCutPos = Vector2.zero;
-                cutState = CutState.wait;
+                cutState = (cutState != CutState.cutOver) ? CutState.wait : CutState.cutOverWait;
             }
         }
         else
         {
             //刀是要在食材上面切才行的
             lastCutPos = Vector2.zero;
-            cutState = CutState.wait;
+            cutState = (cutState != CutState.cutOver) ? CutState.wait : CutState.cutOverWait;
         }
     }
 
