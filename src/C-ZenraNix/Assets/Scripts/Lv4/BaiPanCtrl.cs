@@ -34,7 +34,7 @@ public class BaiPanCtrl : MonoBehaviour
 
             if (!IsHideTips)
             {
-                if (Vector3.Distance(transform.position, _originPos) > 1)
+                if (Vector3.Distance(transform.localPosition, _originPos) > 1)
                 {
                     Singleton<Finger_Tips>.Instance.CloseFinger();
                 }
