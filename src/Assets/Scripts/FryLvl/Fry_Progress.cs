@@ -73,6 +73,7 @@ public class Fry_Progress : Singleton<Fry_Progress>
 
     public bool _isOpenFire;//燃气灶是否开着
     private bool _isStart;//鸡蛋和粉是否打在锅里
+    private Sprite lastSprite;//上一次生成的进度条图片
     public float frySpeed = 1;
 
     private void Awake()
@@ -271,5 +272,7 @@ public class Fry_Progress : Singleton<Fry_Progress>
         Sprite newSprite = Sprite.Create(texture, new Rect(0, 0, thisWidth, thisHeight), new Vector2(0.5f, 0.5f));
         img.sprite = newSprite;
         img.SetNativeSize();
+        Destroy(lastSprite);
+        lastSprite = newSprite;
     }
 }
