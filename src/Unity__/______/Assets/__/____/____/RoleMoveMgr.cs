@@ -70,6 +70,7 @@ public class RoleMoveMgr : MonoBehaviour {
             if (col.gameObject.tag == "RightPoint")
             {             
                 _roleContainer.GetComponent<RoleContainerMgr>().RolesMovePoint("EndPoint", 4);
+                _isFreezing = true;
                 MessageCenter.DispatchMessage("CloseTips", null);
                 Singleton<AudioManager>.Instance.PlayEffect("Right");
             }
