@@ -59,6 +59,9 @@ public class SelectTips : MonoBehaviour {
     {
         _go1.transform.parent.gameObject.SetActive(false);
         _go3.SetActive(false);
+        _go1.transform.DOKill();
+        _go2.transform.DOKill();
+        _go3.GetComponent<Image>().DOKill();
     }
 
 }
