@@ -44,7 +44,9 @@ public class BreakfastSandwichTests
     {
         var p = new Play("烤面包").Do("wait 3", "click 2.5 -2");
         Assert.DoesNotContain("面包弹起", p.Log);
-        p.Do("wait 2", "click 2.5 -2", "wait 0.3", "click 0 0.5", "wait 10.2", "wait 3.5");
+        p.Do("wait 2", "click 2.5 -2", "click 2.5 -2", "wait 0.3", "click 0 0.5", "click 0 0.5", "wait 2.2");
+        Assert.DoesNotContain("完成烤面包", p.Log);                                    // the switch and the slice clicked twice: one slice
+        p.Do("wait 8", "wait 3.5");
         Assert.Contains("面包弹起", p.Log);
         Assert.Contains("时间到", p.Log);
         Assert.Contains("完成烤面包\n[message] SHOW_PROGRESS 涂牛油拼三明治", p.Log);
@@ -70,7 +72,8 @@ public class BreakfastSandwichTests
         foreach (var f in new[] { "生菜", "煎蛋", "火腿" }) p.Do(DragTo(Find(f), 0, 0), "wait 1.5");
         p.Do("wait 2", Butter, ButterBack, "wait 3.5");
         foreach (var f in new[] { "芝士", "面包片" }) p.Do(DragTo(Find(f), 0, 0), "wait 1.5");
-        p.Do("wait 2", "drag 0 2 0 -1.5", "wait 1.5");
+        for (int i = 0; i < 40 && Find("切三明治(Clone)") == null; i++) p.Do("wait 0.1");  // the knife cut as soon as it shows
+        p.Do("drag 0 2 0 -1.5", "wait 1.5");
         Assert.Contains("完成涂拼\n", p.Log);
         Assert.Contains("完成涂拼切\n[message] ShowGameOverEffect TheLastStep\n[message] SHOW_PROGRESS 摆盘", p.Log);
     }
