@@ -120,15 +120,15 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
     {
         if (Input.GetMouseButtonDown(0))
         {
-            Ray mRay = Camera.main.ScreenPointToRay(Input.mousePosition);
-            RaycastHit2D mHit2D = Physics2D.Raycast(mRay.origin, mRay.direction);
-            if (mHit2D)
+            Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+            RaycastHit2D hit2D = Physics2D.Raycast(ray.origin, ray.direction);
+            if (hit2D)
             {
-                CutPhaseData mC = cutPhaseData[curPhase];
-                switch (mC.cutType)
+                CutPhaseData phaseData = cutPhaseData[curPhase];
+                switch (phaseData.cutType)
                 {
                     case CutType.fromTo:
-                        if (mHit2D.collider.gameObject == objWith.gameObject)
+                        if (hit2D.collider.gameObject == objWith.gameObject)
                         {
                             Debug.Log("点中" + objWith.gameObject.name);
                             objTouch = objWith;
@@ -137,7 +137,7 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
                         }
                         break;
                     case CutType.peel:
-                        if (mHit2D.collider.gameObject == food.gameObject)
+                        if (hit2D.collider.gameObject == food.gameObject)
                         {
                             Debug.Log("点中" + food.gameObject.name);
                             objTouch = food.gameObject;
@@ -154,52 +154,52 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
 
     void UpdateCutting()
     {
-        CutPhaseData mC = cutPhaseData[curPhase];
-        Vector2 mV2 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        CutPhaseData phaseData = cutPhaseData[curPhase];
+        Vector2 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         if (lastCutPos == Vector2.zero)
         {
-            lastCutPos = mV2;
+            lastCutPos = mousePos;
         }
-        Vector2 mV22 = mV2 - lastCutPos;
-        lastCutPos = mV2;
+        Vector2 moveDelta = mousePos - lastCutPos;
+        lastCutPos = mousePos;
 
-        switch (mC.cutDirection)
+        switch (phaseData.cutDirection)
         {
             case CutDirection.leftRight:
-                Vector2 mV21 = objTouch.transform.position;
-                mV21.x = mV2.x - disToObjTouch.x;
-                objWith.transform.position = mV21;
-                Vector2 mV23 = mC.knifePos + (Vector2)transform.position;
-                if (Mathf.Abs((mV21 - mV23).x) >= mC.cutRange)
+                Vector2 leftRightPos = objTouch.transform.position;
+                leftRightPos.x = mousePos.x - disToObjTouch.x;
+                objWith.transform.position = leftRightPos;
+                Vector2 leftRightOrigin = phaseData.knifePos + (Vector2)transform.position;
+                if (Mathf.Abs((leftRightPos - leftRightOrigin).x) >= phaseData.cutRange)
                 {
                     disToObjTouch = Camera.main.ScreenToWorldPoint(Input.mousePosition) - objTouch.transform.position;
                 }
                 else
                 {
-                    cutLength += Mathf.Abs(mV22.x);
+                    cutLength += Mathf.Abs(moveDelta.x);
                 }
                 break;
             case CutDirection.upDown:
-                Vector2 mV215 = objWith.transform.position;
-                mV215.y = mV2.y - disToObjTouch.y;
-                objWith.transform.position = mV215;
-                Vector2 mV233 = mC.knifePos + (Vector2)transform.position;
-                if (Mathf.Abs((mV215 - mV233).y) >= mC.cutRange)
+                Vector2 upDownPos = objWith.transform.position;
+                upDownPos.y = mousePos.y - disToObjTouch.y;
+                objWith.transform.position = upDownPos;
+                Vector2 upDownOrigin = phaseData.knifePos + (Vector2)transform.position;
+                if (Mathf.Abs((upDownPos - upDownOrigin).y) >= phaseData.cutRange)
                 {
                     disToObjTouch = Camera.main.ScreenToWorldPoint(Input.mousePosition) - objTouch.transform.position;
                 }
                 else
                 {
-                    cutLength += Mathf.Abs(mV22.y);
+                    cutLength += Mathf.Abs(moveDelta.y);
                 }
                 break;
             case CutDirection.up:
-                Vector2 mV211 = objTouch.transform.position;
-                if (mV22.y > 0)
+                Vector2 upPos = objTouch.transform.position;
+                if (moveDelta.y > 0)
                 {
-                    mV211.y = mV2.y - disToObjTouch.y;
-                    objWith.transform.position = mV211;
-                    cutLength += Mathf.Abs(mV22.y);
+                    upPos.y = mousePos.y - disToObjTouch.y;
+                    objWith.transform.position = upPos;
+                    cutLength += Mathf.Abs(moveDelta.y);
                 }
                 else
                 {
@@ -207,12 +207,12 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
                 }
                 break;
             case CutDirection.down:
-                Vector2 mV212 = objTouch.transform.position;
-                if (mV22.y < 0)
+                Vector2 downPos = objTouch.transform.position;
+                if (moveDelta.y < 0)
                 {
-                    mV212.y = mV2.y - disToObjTouch.y;
-                    objWith.transform.position = mV212;
-                    cutLength += Mathf.Abs(mV22.y);
+                    downPos.y = mousePos.y - disToObjTouch.y;
+                    objWith.transform.position = downPos;
+                    cutLength += Mathf.Abs(moveDelta.y);
 
                 }
                 else
@@ -221,12 +221,12 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
                 }
                 break;
             case CutDirection.left:
-                Vector2 mV213 = objTouch.transform.position;
-                if (mV22.x < 0)
+                Vector2 leftPos = objTouch.transform.position;
+                if (moveDelta.x < 0)
                 {
-                    mV213.x = mV2.x - disToObjTouch.x;
-                    objWith.transform.position = mV213;
-                    cutLength += Mathf.Abs(mV22.x);
+                    leftPos.x = mousePos.x - disToObjTouch.x;
+                    objWith.transform.position = leftPos;
+                    cutLength += Mathf.Abs(moveDelta.x);
 
                 }
                 else
@@ -235,12 +235,12 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
                 }
                 break;
             case CutDirection.right:
-                Vector2 mV214 = objTouch.transform.position;
-                if (mV22.x > 0)
+                Vector2 rightPos = objTouch.transform.position;
+                if (moveDelta.x > 0)
                 {
-                    mV214.x = mV2.x - disToObjTouch.x;
-                    objWith.transform.position = mV214;
-                    cutLength += Mathf.Abs(mV22.x);
+                    rightPos.x = mousePos.x - disToObjTouch.x;
+                    objWith.transform.position = rightPos;
+                    cutLength += Mathf.Abs(moveDelta.x);
 
                 }
                 else
@@ -251,13 +251,13 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
             case CutDirection.unlimited:
                 break;
             case CutDirection.LeftUpToRightDown:
-                Vector2 mV21616 = objTouch.transform.position;
-                if (mV22.x > 0 && mV22.y<0)
+                Vector2 leftUpToRightDownPos = objTouch.transform.position;
+                if (moveDelta.x > 0 && moveDelta.y<0)
                 {
-                    mV21616.x = mV2.x - disToObjTouch.x;
-                    mV21616.y = mV2.y - disToObjTouch.y;
-                    objWith.transform.position = mV21616;
-                    cutLength += mV22.magnitude;
+                    leftUpToRightDownPos.x = mousePos.x - disToObjTouch.x;
+                    leftUpToRightDownPos.y = mousePos.y - disToObjTouch.y;
+                    objWith.transform.position = leftUpToRightDownPos;
+                    cutLength += moveDelta.magnitude;
 
                 }
                 else
@@ -266,13 +266,13 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
                 }
                 break;
             case CutDirection.RightUpToLeftDown:
-                Vector2 mV2104 = objTouch.transform.position;
-                if (mV22.x < 0 && mV22.y < 0)
+                Vector2 rightUpToLeftDownPos = objTouch.transform.position;
+                if (moveDelta.x < 0 && moveDelta.y < 0)
                 {
-                    mV2104.x = mV2.x - disToObjTouch.x;
-                    mV2104.y = mV2.y - disToObjTouch.y;
-                    objWith.transform.position = mV2104;
-                    cutLength += mV22.magnitude;
+                    rightUpToLeftDownPos.x = mousePos.x - disToObjTouch.x;
+                    rightUpToLeftDownPos.y = mousePos.y - disToObjTouch.y;
+                    objWith.transform.position = rightUpToLeftDownPos;
+                    cutLength += moveDelta.magnitude;
                 }
                 else
                 {
@@ -281,27 +281,27 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
                 break;
         }
 
-        cutLength = cutLength >= mC.cutLength ? mC.cutLength : cutLength;
-        if (mC.cutDirection != CutDirection.unlimited)
+        cutLength = cutLength >= phaseData.cutLength ? phaseData.cutLength : cutLength;
+        if (phaseData.cutDirection != CutDirection.unlimited)
         {
-            DragonBones.AnimationState mSt = food.animation.Play(mC.cutAnimationName, 1);
-            float mFloat = (cutLength / mC.cutLength) * mSt.totalTime;
-            food.animation.GotoAndStopByTime(mC.cutAnimationName, mFloat);
+            DragonBones.AnimationState animState = food.animation.Play(phaseData.cutAnimationName, 1);
+            float time = (cutLength / phaseData.cutLength) * animState.totalTime;
+            food.animation.GotoAndStopByTime(phaseData.cutAnimationName, time);
         }
         else
         {
-            Vector2 mV215 = (mV2 - (mC.knifePos + (Vector2)transform.position));
-            if (mV215.x < 0)
+            Vector2 knifeToMouse = (mousePos - (phaseData.knifePos + (Vector2)transform.position));
+            if (knifeToMouse.x < 0)
             {
-                float mFloata = Mathf.Atan(mV215.y / mV215.x) * 180 / Mathf.PI;
-                mFloata = mFloata < -45 ? -45 : mFloata;
-                mFloata = mFloata > 45 ? 45 : mFloata;
-                mFloata = mFloata - 45;
-                float mFloatad = Mathf.Abs(mFloata / 90);
-                DragonBones.AnimationState mSt = food.animation.Play(mC.cutAnimationName, 1);
-                float mFloat2 = mFloatad * mSt.totalTime;
-                food.animation.GotoAndStopByTime(mC.cutAnimationName, mFloat2);
-                cutLength += Mathf.Abs(mV22.y);
+                float angle = Mathf.Atan(knifeToMouse.y / knifeToMouse.x) * Mathf.Rad2Deg;
+                angle = angle < -45 ? -45 : angle;
+                angle = angle > 45 ? 45 : angle;
+                angle = angle - 45;
+                float angleProgress = Mathf.Abs(angle / 90);
+                DragonBones.AnimationState animState = food.animation.Play(phaseData.cutAnimationName, 1);
+                float time = angleProgress * animState.totalTime;
+                food.animation.GotoAndStopByTime(phaseData.cutAnimationName, time);
+                cutLength += Mathf.Abs(moveDelta.y);
             }
             else
             {
@@ -317,11 +317,11 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
             cutState = CutState.wait;
         }
 
-        if (cutLength >= mC.cutLength)
+        if (cutLength >= phaseData.cutLength)
         {
             Debug.Log("切完");
             Singleton<Tips_Touch>.Instance.Close();
-            switch (mC.cutType)
+            switch (phaseData.cutType)
             {
                 case CutType.fromTo:
                     break;
@@ -331,7 +331,7 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
             cutLength = 0;
 
             food.AddEventListener(EventObject.COMPLETE, FinishedAnimation);
-            food.animation.Play(mC.cutOverAnimationName, 1);
+            food.animation.Play(phaseData.cutOverAnimationName, 1);
 
             cutState = CutState.cutOver;
         }
@@ -339,22 +339,22 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
 
     public void UpdateKnife()
     {
-        CutPhaseData mC = cutPhaseData[curPhase];
-        Vector2 mV2 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        CutPhaseData phaseData = cutPhaseData[curPhase];
+        Vector2 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         if (lastCutPos == Vector2.zero)
         {
-            lastCutPos = mV2;
+            lastCutPos = mousePos;
         }
-        Vector2 mV22 = mV2 - lastCutPos;
-        lastCutPos = mV2;
-        switch (mC.cutDirection)
+        Vector2 moveDelta = mousePos - lastCutPos;
+        lastCutPos = mousePos;
+        switch (phaseData.cutDirection)
         {
             case CutDirection.leftRight:
-                Vector2 mV21 = objTouch.transform.position;
-                mV21.x = mV2.x - disToObjTouch.x;
-                objWith.transform.position = mV21;
-                Vector2 mV23 = mC.knifePos + (Vector2)transform.position;
-                if (Mathf.Abs((mV21 - mV23).x) >= mC.cutRange)
+                Vector2 leftRightPos = objTouch.transform.position;
+                leftRightPos.x = mousePos.x - disToObjTouch.x;
+                objWith.transform.position = leftRightPos;
+                Vector2 leftRightOrigin = phaseData.knifePos + (Vector2)transform.position;
+                if (Mathf.Abs((leftRightPos - leftRightOrigin).x) >= phaseData.cutRange)
                 {
                     disToObjTouch = Camera.main.ScreenToWorldPoint(Input.mousePosition) - objTouch.transform.position;
                 }
@@ -363,11 +363,11 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
                 }
                 break;
             case CutDirection.upDown:
-                Vector2 mV215 = objWith.transform.position;
-                mV215.y = mV2.y - disToObjTouch.y;
-                objWith.transform.position = mV215;
-                Vector2 mV233 = mC.knifePos + (Vector2)transform.position;
-                if (Mathf.Abs((mV215 - mV233).y) >= mC.cutRange)
+                Vector2 upDownPos = objWith.transform.position;
+                upDownPos.y = mousePos.y - disToObjTouch.y;
+                objWith.transform.position = upDownPos;
+                Vector2 upDownOrigin = phaseData.knifePos + (Vector2)transform.position;
+                if (Mathf.Abs((upDownPos - upDownOrigin).y) >= phaseData.cutRange)
                 {
                     disToObjTouch = Camera.main.ScreenToWorldPoint(Input.mousePosition) - objTouch.transform.position;
                 }
@@ -376,11 +376,11 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
                 }
                 break;
             case CutDirection.up:
-                Vector2 mV211 = objTouch.transform.position;
-                if (mV22.y > 0)
+                Vector2 upPos = objTouch.transform.position;
+                if (moveDelta.y > 0)
                 {
-                    mV211.y = mV2.y - disToObjTouch.y;
-                    objWith.transform.position = mV211;
+                    upPos.y = mousePos.y - disToObjTouch.y;
+                    objWith.transform.position = upPos;
 
                 }
                 else
@@ -389,11 +389,11 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
                 }
                 break;
             case CutDirection.down:
-                Vector2 mV212 = objTouch.transform.position;
-                if (mV22.y < 0)
+                Vector2 downPos = objTouch.transform.position;
+                if (moveDelta.y < 0)
                 {
-                    mV212.y = mV2.y - disToObjTouch.y;
-                    objWith.transform.position = mV212;
+                    downPos.y = mousePos.y - disToObjTouch.y;
+                    objWith.transform.position = downPos;
 
                 }
                 else
@@ -402,11 +402,11 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
                 }
                 break;
             case CutDirection.left:
-                Vector2 mV213 = objTouch.transform.position;
-                if (mV22.x < 0)
+                Vector2 leftPos = objTouch.transform.position;
+                if (moveDelta.x < 0)
                 {
-                    mV213.x = mV2.x - disToObjTouch.x;
-                    objWith.transform.position = mV213;
+                    leftPos.x = mousePos.x - disToObjTouch.x;
+                    objWith.transform.position = leftPos;
 
                 }
                 else
@@ -415,11 +415,11 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
                 }
                 break;
             case CutDirection.right:
-                Vector2 mV214 = objTouch.transform.position;
-                if (mV22.x > 0)
+                Vector2 rightPos = objTouch.transform.position;
+                if (moveDelta.x > 0)
                 {
-                    mV214.x = mV2.x - disToObjTouch.x;
-                    objWith.transform.position = mV214;
+                    rightPos.x = mousePos.x - disToObjTouch.x;
+                    objWith.transform.position = rightPos;
                 }
                 else
                 {
@@ -429,12 +429,12 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
             case CutDirection.unlimited:
                 break;
             case CutDirection.LeftUpToRightDown:
-                Vector2 mV2161 = objTouch.transform.position;
-                if (mV22.x > 0 && mV22.y<0)
+                Vector2 leftUpToRightDownPos = objTouch.transform.position;
+                if (moveDelta.x > 0 && moveDelta.y<0)
                 {
-                    mV2161.x = mV2.x - disToObjTouch.x;
-                    mV2161.y = mV2.y - disToObjTouch.y;
-                    objWith.transform.position = mV2161;
+                    leftUpToRightDownPos.x = mousePos.x - disToObjTouch.x;
+                    leftUpToRightDownPos.y = mousePos.y - disToObjTouch.y;
+                    objWith.transform.position = leftUpToRightDownPos;
                 }
                 else
                 {
@@ -442,12 +442,12 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
                 }
                 break;
             case CutDirection.RightUpToLeftDown:
-                Vector2 mV21697 = objTouch.transform.position;
-                if (mV22.x < 0 && mV22.y < 0)
+                Vector2 rightUpToLeftDownPos = objTouch.transform.position;
+                if (moveDelta.x < 0 && moveDelta.y < 0)
                 {
-                    mV21697.x = mV2.x - disToObjTouch.x;
-                    mV21697.y = mV2.y - disToObjTouch.y;
-                    objWith.transform.position = mV21697;
+                    rightUpToLeftDownPos.x = mousePos.x - disToObjTouch.x;
+                    rightUpToLeftDownPos.y = mousePos.y - disToObjTouch.y;
+                    objWith.transform.position = rightUpToLeftDownPos;
                 }
                 else
                 {
@@ -466,11 +466,11 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
     public void IsOutControlArea()//如果松手的时候刀在空中，那么继续上一次切腿
     {
         disToObjTouch = Camera.main.ScreenToWorldPoint(Input.mousePosition) - objTouch.transform.position;
-        Ray mRay = Camera.main.ScreenPointToRay(Input.mousePosition);
-        RaycastHit2D mHit2D = Physics2D.Raycast(mRay.origin, mRay.direction);
-        if (mHit2D)
+        Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+        RaycastHit2D hit2D = Physics2D.Raycast(ray.origin, ray.direction);
+        if (hit2D)
         {
-            if (mHit2D.collider.gameObject != objTouch)
+            if (hit2D.collider.gameObject != objTouch)
             {
                 //刀是要在食材上面切才行的
                 lastCutPos = Vector2.zero;
@@ -487,17 +487,17 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
 
     public void ReadyToCut()
     {
-        CutPhaseData mC = cutPhaseData[curPhase];
+        CutPhaseData phaseData = cutPhaseData[curPhase];
         if(objWith != null)
         {
             objWith.SetActive(false);
         }
-        objWith = mC.objWith;
+        objWith = phaseData.objWith;
         objWith.SetActive(true);
-        objWith.transform.localRotation = Quaternion.Euler(mC.knifeAngle);
-        objWith.transform.localPosition = mC.knifePos;
+        objWith.transform.localRotation = Quaternion.Euler(phaseData.knifeAngle);
+        objWith.transform.localPosition = phaseData.knifePos;
         //设置对应的碰撞尺寸
-        switch (mC.cutType)
+        switch (phaseData.cutType)
         {
             case CutType.fromTo:
                 food.transform.GetComponent<BoxCollider2D>().enabled = false;
@@ -506,41 +506,32 @@ public class CutFood : MonoBehaviour //可切食物以及工具类
                 food.transform.GetComponent<BoxCollider2D>().enabled = true;
                 break;
         }
-        switch (mC.cutDirection)
+        switch (phaseData.cutDirection)
         {
             case CutDirection.upDown:
-                Vector2 mV2 = mC.knifePos + (Vector2)transform.position;
                 break;
             case CutDirection.leftRight:
-                Vector2 mV212 = mC.knifePos + (Vector2)transform.position;
                 break;
             case CutDirection.up:
-                Vector2 mV22 = mC.knifePos + (Vector2)transform.position;
-                Singleton<Tips_Touch>.Instance.Show(mV22, MoveType.up);
+                Singleton<Tips_Touch>.Instance.Show(phaseData.knifePos + (Vector2)transform.position, MoveType.up);
                 break;
             case CutDirection.down:
-                Vector2 mV23 = mC.knifePos + (Vector2)transform.position;
-                Singleton<Tips_Touch>.Instance.Show(mV23, MoveType.down);
+                Singleton<Tips_Touch>.Instance.Show(phaseData.knifePos + (Vector2)transform.position, MoveType.down);
                 break;
             case CutDirection.left:
-                Vector2 mV24 = mC.knifePos + (Vector2)transform.position;
-                Singleton<Tips_Touch>.Instance.Show(mV24, MoveType.left);
+                Singleton<Tips_Touch>.Instance.Show(phaseData.knifePos + (Vector2)transform.position, MoveType.left);
                 break;
             case CutDirection.right:
-                Vector2 mV25 = mC.knifePos + (Vector2)transform.position;
-                Singleton<Tips_Touch>.Instance.Show(mV25, MoveType.right);
+                Singleton<Tips_Touch>.Instance.Show(phaseData.knifePos + (Vector2)transform.position, MoveType.right);
                 break;
             case CutDirection.unlimited:
-                Vector2 mV26 = mC.knifePos + (Vector2)transform.position + Vector2.left * 2;
-                Singleton<Tips_Touch>.Instance.ShowClick(mV26);
+                Singleton<Tips_Touch>.Instance.ShowClick(phaseData.knifePos + (Vector2)transform.position + Vector2.left * 2);
                 break;
             case CutDirection.LeftUpToRightDown:
-                Vector2 mV221616 = mC.knifePos + (Vector2)transform.position;
-                Singleton<Tips_Touch>.Instance.Show(mV221616, MoveType.LeftUpToRightDown);
+                Singleton<Tips_Touch>.Instance.Show(phaseData.knifePos + (Vector2)transform.position, MoveType.LeftUpToRightDown);
                 break;
             case CutDirection.RightUpToLeftDown:
-                Vector2 mV2216976 = mC.knifePos + (Vector2)transform.position;
-                Singleton<Tips_Touch>.Instance.Show(mV2216976, MoveType.RightUpToLeftDown);
+                Singleton<Tips_Touch>.Instance.Show(phaseData.knifePos + (Vector2)transform.position, MoveType.RightUpToLeftDown);
                 break;
         }
         lastCutPos = Vector2.zero;
