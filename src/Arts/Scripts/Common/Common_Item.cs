@@ -69,13 +69,13 @@ public class Common_Item : MonoBehaviour
                 return;
             }
 
-            Ray mRay = Camera.main.ScreenPointToRay(Input.mousePosition);
-            RaycastHit2D mHit2D = Physics2D.Raycast(mRay.origin, mRay.direction, 1.0f, mask);
-            if (mHit2D)
+            Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+            RaycastHit2D hit2D = Physics2D.Raycast(ray.origin, ray.direction, 1.0f, mask);
+            if (hit2D)
             {
-                if (mHit2D.collider.gameObject == objTouch)
+                if (hit2D.collider.gameObject == objTouch)
                 {
-                    Debug.Log("点中" + mHit2D.collider.gameObject.name);
+                    Debug.Log("点中" + hit2D.collider.gameObject.name);
                     TouchDown();
                 }
             }
@@ -84,7 +84,7 @@ public class Common_Item : MonoBehaviour
 
     public virtual void UpdateBack()
     {
-        transform.position = (Vector2)Vector2.MoveTowards((Vector2)transform.position,originPos,Time.deltaTime * 30);
+        transform.position = Vector2.MoveTowards(transform.position,originPos,Time.deltaTime * 30);
         if(((Vector2)transform.position- originPos).magnitude<=0.01)
         {
             Idle();
@@ -93,8 +93,8 @@ public class Common_Item : MonoBehaviour
 
     public virtual void TouchDown()
     {
-        Vector2 mV2 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        dis = mV2 - (Vector2)transform.position;
+        Vector2 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        dis = mousePos - (Vector2)transform.position;
         state = State.touch;
         if (Singleton<Finger_Tips>.Instance != null)
         {

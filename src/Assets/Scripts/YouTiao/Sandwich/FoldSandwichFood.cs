@@ -8,12 +8,12 @@ public class FoldSandwichFood : Common_Item
 
     private void Awake()
     {
-        MessageCenter.AddMsgListener("SIGN_FOOD", OnSingFood);
+        MessageCenter.AddMsgListener("SIGN_FOOD", OnSignFood);
     }
 
     private void OnDestroy()
     {
-        MessageCenter.RemoveMsgListener("SIGN_FOOD", OnSingFood);
+        MessageCenter.RemoveMsgListener("SIGN_FOOD", OnSignFood);
     }
 
     void Start()
@@ -24,7 +24,7 @@ public class FoldSandwichFood : Common_Item
         originOrder = GetComponent<SpriteRenderer>().sortingOrder;
     }
 
-    private void OnSingFood(MessageEntity me)
+    private void OnSignFood(MessageEntity me)
     {
         if (Singleton<FoldSandwichMgr>.Instance.IsRight(gameObject) != null)
         {
@@ -62,8 +62,8 @@ public class FoldSandwichFood : Common_Item
         // 自动触屏
         if (Input.GetMouseButtonDown(0))
         {
-            Ray _ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-            RaycastHit2D hit2D = Physics2D.Raycast(_ray.origin, _ray.direction, 1, mask);
+            Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+            RaycastHit2D hit2D = Physics2D.Raycast(ray.origin, ray.direction, 1, mask);
             if (hit2D && hit2D.collider.gameObject == objTouch)
             {
                 Debug.Log("点中" + hit2D.collider.gameObject.name);

@@ -38,8 +38,8 @@ public class RepairAirConditionMgr : MonoBehaviour {
 
     private void Update() {
         if (Input.GetMouseButtonDown(0)) {
-            Vector2 v = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            Collider2D col = Physics2D.OverlapPoint(v);
+            Vector2 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Collider2D col = Physics2D.OverlapPoint(mousePos);
             if (col == null) return;
             if (col.gameObject.name == "滤网"){
                 col.gameObject.GetComponent<Collider2D>().enabled = false;

@@ -22,16 +22,16 @@ public class RoomBedCleanCtrl : MonoBehaviour {
 
     private void Update() {
         if (Input.GetMouseButtonDown(0)) {
-            Vector2 v = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            Collider2D col = Physics2D.OverlapPoint(v);
+            Vector2 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Collider2D col = Physics2D.OverlapPoint(mousePos);
             if (col != null) {
                 if (col.gameObject.name == "干净被子") {
                     Singleton<AudioManager>.Instance.PlayEffect("叠衣服3", false);
                     if (_quiltCount < 2) {
                         _quiltCount++;
-                        var a = col.gameObject.GetComponent<DragonBones.UnityArmatureComponent>();
-                        a.animation.Play("Step" + _quiltCount, 1);
-                        if (a.animation.lastAnimationName == "Step2") {
+                        var quiltBone = col.gameObject.GetComponent<DragonBones.UnityArmatureComponent>();
+                        quiltBone.animation.Play("Step" + _quiltCount, 1);
+                        if (quiltBone.animation.lastAnimationName == "Step2") {
                             Singleton<Finger_Tips>.Instance.CloseFinger();
                             Debug.Log("完成收拾床铺步骤");
                             SingletonMono<WaitToDoSomething>.Instance.WaitForTimeToDo(2f, () => {
