@@ -45,7 +45,7 @@ public class DodgeGameUI : MonoBehaviour
 
     private int _levelindex;
 
-    public void UmentStartLevel(int level)
+    public void UmengStartLevel(int level)
     {
         _levelindex = level;
         Debug.Log("Level_DodgeGame_" + level);
@@ -193,45 +193,45 @@ public class DodgeGameUI : MonoBehaviour
         #region 第一关监听
         _levelbtns[0].onClick.AddListener(()=> {
             PlayVSDB(1,10,0);
-            UmentStartLevel(1);
+            UmengStartLevel(1);
         });
         _levelbtns[1].onClick.AddListener(()=> {
             PlayVSDB(2, 10, 1);
-            UmentStartLevel(2);
+            UmengStartLevel(2);
         });
         _levelbtns[2].onClick.AddListener(()=> {
             PlayVSDB(3, 10, 2);
-            UmentStartLevel(3);
+            UmengStartLevel(3);
         });
         #endregion
 
         #region 第二关监听
         _levelbtns[3].onClick.AddListener(()=> {
             PlayVSDB(1, 20, 3);
-            UmentStartLevel(4);
+            UmengStartLevel(4);
         });
         _levelbtns[4].onClick.AddListener(()=> {
             PlayVSDB(2, 20, 4);
-            UmentStartLevel(5);
+            UmengStartLevel(5);
         });
         _levelbtns[5].onClick.AddListener(()=> {
             PlayVSDB(3, 20, 5);
-            UmentStartLevel(6);
+            UmengStartLevel(6);
         });
         #endregion
 
         #region 第三关监听
         _levelbtns[6].onClick.AddListener(()=> {
             PlayVSDB(7, 30 ,3);
-            UmentStartLevel(7);
+            UmengStartLevel(7);
         });
         _levelbtns[7].onClick.AddListener(()=> {
             PlayVSDB(8, 35, 4);
-            UmentStartLevel(8);
+            UmengStartLevel(8);
         });
         _levelbtns[8].onClick.AddListener(()=> {
             PlayVSDB(3, 40, 5);
-            UmentStartLevel(9);
+            UmengStartLevel(9);
         });
         #endregion
 

@@ -14,11 +14,11 @@ public class SushiIsChinese : MonoBehaviour
     [SerializeField]
     private GameObject[] _english;
 
-    private bool _isChanese = true;
+    private bool _isChinese = true;
 
     private void Start()
     {
-        _isChanese = LanguageLocalization.IsChinese;
+        _isChinese = LanguageLocalization.IsChinese;
 
         for (int i = 0; i < texts.Length; i++)
         {
@@ -28,7 +28,7 @@ public class SushiIsChinese : MonoBehaviour
         images[0].sprite = LanguageLocalization.GetSprite("Sushi游戏结束");
         images[1].sprite = LanguageLocalization.GetSprite("Sushi恭喜通关");
 
-        if (_isChanese)
+        if (_isChinese)
         {
             for (int i = 0; i < _chanese.Length; i++)
             {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class HighRisersIsChanese : MonoBehaviour
 {
-    private bool _isChanese;
+    private bool _isChinese;
 
     [SerializeField]
     private GameObject[] _chanese;
@@ -19,14 +19,14 @@ public class HighRisersIsChanese : MonoBehaviour
 
     void Start()
     {
-        _isChanese = LanguageLocalization.IsChinese;
+        _isChinese = LanguageLocalization.IsChinese;
 
 
         images[0].sprite = LanguageLocalization.GetSprite("避开镂空");
         images[1].sprite = LanguageLocalization.GetSprite("点击");
         images[2].sprite = LanguageLocalization.GetSprite("多点击");
         
-        if (_isChanese)
+        if (_isChinese)
         {
             for (int i = 0; i < _chanese.Length; i++)
             {

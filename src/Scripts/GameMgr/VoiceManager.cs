@@ -112,11 +112,11 @@ public class VoiceManager : MonoBehaviour
 
             IsFinishEffect = false;
             //通过延时回调 来实现循环调用
-            StartCoroutine(DelayCallBack1(_voiceSource.clip.length, voiceNames));
+            StartCoroutine(DelayCallBack(_voiceSource.clip.length, voiceNames));
         }
     }
 
-    private IEnumerator DelayCallBack1(float time, string[] voiceNames)
+    private IEnumerator DelayCallBack(float time, string[] voiceNames)
     {
         yield return new WaitForSeconds(time);
         _index++;

@@ -10,7 +10,7 @@ public class FryItemCallBack : MonoBehaviour
     private UnityArmatureComponent _itemBone;
 
     private UnityArmatureComponent _guoBone;
-    private Animator _animtor;
+    private Animator _animator;
 
     private void Awake()
     {
@@ -36,12 +36,12 @@ public class FryItemCallBack : MonoBehaviour
     private void Start()
     {
         _guoBone = GetComponentInChildren<UnityArmatureComponent>();
-        _animtor = GetComponent<Animator>();
+        _animator = GetComponent<Animator>();
     }
 
     private void OnFanGuo(MessageEntity msgEntity)
     {
-        _animtor.SetBool("Move", true);
+        _animator.SetBool("Move", true);
         MessageCenter.DispatchMessage("Fry_NextPhase");
     }
 

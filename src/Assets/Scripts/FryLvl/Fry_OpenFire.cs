@@ -10,7 +10,7 @@ public class Fry_OpenFire : MonoBehaviour
         MessageCenter.AddMsgListener("CLOSE_FIRE", CloseFire);
         //增减火
         MessageCenter.AddMsgListener("ADD_FIRE", AddFire);
-        MessageCenter.AddMsgListener("REDUCE_FIRE", RecudeFire);
+        MessageCenter.AddMsgListener("REDUCE_FIRE", ReduceFire);
 
         shapeModule = GetComponent<ParticleSystem>().shape;
     }
@@ -21,7 +21,7 @@ public class Fry_OpenFire : MonoBehaviour
         MessageCenter.RemoveMsgListener("CLOSE_FIRE", CloseFire);
 
         MessageCenter.RemoveMsgListener("ADD_FIRE", AddFire);
-        MessageCenter.RemoveMsgListener("REDUCE_FIRE", RecudeFire);
+        MessageCenter.RemoveMsgListener("REDUCE_FIRE", ReduceFire);
     }
 
     private void OpenFire(MessageEntity msgEntity)
@@ -39,7 +39,7 @@ public class Fry_OpenFire : MonoBehaviour
         shapeModule.radius += 0.5f;
     }
 
-    private void RecudeFire(MessageEntity msgEntity)
+    private void ReduceFire(MessageEntity msgEntity)
     {
         shapeModule.radius -= 0.5f;
     }

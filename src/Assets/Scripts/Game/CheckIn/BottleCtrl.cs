@@ -39,7 +39,7 @@ public class BottleCtrl :MonoBehaviour
     private void Start()
     {
         _bone = GetComponent<UnityArmatureComponent>();
-        _bone.AddDBEventListener("complete", OnBoneAinmFinish);
+        _bone.AddDBEventListener("complete", OnBoneAnimFinish);
         _originPos = transform.position;
         _originScale = transform.localScale;
     }
@@ -76,7 +76,7 @@ public class BottleCtrl :MonoBehaviour
     }
 
 
-    private void OnBoneAinmFinish(string type, EventObject eo)
+    private void OnBoneAnimFinish(string type, EventObject eo)
     {
         if (eo.animationState.name == "Step3")
         {

@@ -41,7 +41,7 @@ public class CheckInRoleCtrl : MonoBehaviour
         _bone = GetComponentInChildren<UnityArmatureComponent>();
         _bone.AddDBEventListener("complete", OnBoneAnimFinish);
         _originCardPos = _IdCard.transform.localPosition;
-        WalkFoward();
+        WalkForward();
     }
     #endregion
 
@@ -91,7 +91,7 @@ public class CheckInRoleCtrl : MonoBehaviour
         }
     }
 
-    private void WalkFoward()
+    private void WalkForward()
     {
         _bone.animation.Play("Walk", -1);
         //走路音效
