@@ -41,7 +41,7 @@ public class DodgeGameUI : MonoBehaviour
     private int _dgindex;
     [SerializeField]
     private bool _watchVideoContinue;
-    private int _watchvideocontinue;
+    private int _continueCount;
 
     private int _levelindex;
 
@@ -245,14 +245,14 @@ public class DodgeGameUI : MonoBehaviour
     {
         if (_watchVideoContinue)
         {
-            _watchvideocontinue++;
+            _continueCount++;
         }
         else
         {
-            _watchvideocontinue += 2;
+            _continueCount += 2;
         }
         
-        if (_watchvideocontinue == 1)
+        if (_continueCount == 1)
         {
             _isStart = false;
             WatchVideoContinue.Instance.SetContinueUI(_index);
@@ -281,14 +281,14 @@ public class DodgeGameUI : MonoBehaviour
             level3 = false;
             if (_watchVideoContinue)
             {
-                _watchvideocontinue++;
+                _continueCount++;
             }
             else
             {
-                _watchvideocontinue += 2;
+                _continueCount += 2;
             }
 
-            if (_watchvideocontinue == 1)
+            if (_continueCount == 1)
             {
                 _isStart = false;
                 WatchVideoContinue.Instance.SetContinueUI(_index);
@@ -352,7 +352,7 @@ public class DodgeGameUI : MonoBehaviour
 
     private void PlayVSDB(int index,int time, int Dgindex)
     {
-        _watchvideocontinue = 0;
+        _continueCount = 0;
         Singleton<AudioManager>.Instance.PlayEffect("openChest");
         _dgindex = Dgindex;
         _time = time;

@@ -18,11 +18,11 @@ public class HighRisersBG : MonoBehaviour
 
     private float _bgX;
 
-    private int _ran;
+    private int _wallIndex;
 
     private bool _fault;
 
-    private int _hith;
+    private int _wallCount;
 
     [SerializeField]
     private Sprite[] _decorates;
@@ -34,7 +34,7 @@ public class HighRisersBG : MonoBehaviour
     [SerializeField]
     private GameObject[] _prop;
 
-    private bool _propbool;
+    private bool _isAddProp;
     
     private float _endY = 50;
     void Start()
@@ -52,7 +52,7 @@ public class HighRisersBG : MonoBehaviour
         {
             if (i == safety)
             {
-                _ran = 0;
+                _wallIndex = 0;
             }
             AddLength(false, 0);
         }
@@ -69,23 +69,23 @@ public class HighRisersBG : MonoBehaviour
     public void SetFault(bool fault)
     {
         _fault = fault;
-        _propbool = fault;
+        _isAddProp = fault;
     }
 
-    public void AddLength(bool b, float playerY)
+    public void AddLength(bool isClimb, float playerY)
     {
 
-        if (_fault && b)
+        if (_fault && isClimb)
         {
             if (UnityEngine.Random.Range(0, 10) >= 9)
             {
                 if (UnityEngine.Random.Range(0, 2) == 0)
                 {
-                    _ran = UnityEngine.Random.Range(4, 6);
+                    _wallIndex = UnityEngine.Random.Range(4, 6);
                 }
                 else
                 {
-                    _ran = UnityEngine.Random.Range(6, 9);
+                    _wallIndex = UnityEngine.Random.Range(6, 9);
                 }
             }
 
@@ -104,28 +104,28 @@ public class HighRisersBG : MonoBehaviour
             }
             else
             {
-                GameObject goj = Instantiate(_walls[_ran]);
+                GameObject wall = Instantiate(_walls[_wallIndex]);
                 
                 if (UnityEngine.Random.Range(0,3) == 0)
                 {
-                    GameObject dej = new GameObject("decorates");
-                    SpriteRenderer sprite = dej.AddComponent<SpriteRenderer>();
-                    sprite.sprite = _decorates[UnityEngine.Random.Range(0, _decorates.Length)];
-                    sprite.sortingOrder = 11;
-                    dej.transform.parent = goj.transform;
-                    dej.transform.localPosition = new Vector3( UnityEngine.Random.Range(-3.5f,3.5f),0f);
-                    sprite.DOFade(0.5f,0.1f);
+                    GameObject decorate = new GameObject("decorates");
+                    SpriteRenderer decorateRenderer = decorate.AddComponent<SpriteRenderer>();
+                    decorateRenderer.sprite = _decorates[UnityEngine.Random.Range(0, _decorates.Length)];
+                    decorateRenderer.sortingOrder = 11;
+                    decorate.transform.parent = wall.transform;
+                    decorate.transform.localPosition = new Vector3( UnityEngine.Random.Range(-3.5f,3.5f),0f);
+                    decorateRenderer.DOFade(0.5f,0.1f);
 
                 }
 
                 Prop();
-                goj.transform.parent = transform;
-                goj.transform.localPosition += new Vector3(_bgX, _bgY,0);
+                wall.transform.parent = transform;
+                wall.transform.localPosition += new Vector3(_bgX, _bgY,0);
 
-                if (_ran >= 4)
+                if (_wallIndex >= 4)
                 {
-                    b = false;
-                    switch (_ran)
+                    isClimb = false;
+                    switch (_wallIndex)
                     {
                         case 4:
                             _bgY += 6f;
@@ -153,23 +153,23 @@ public class HighRisersBG : MonoBehaviour
                     _bgY += 1.5f;
                 }
             
-                int ran;
+                int nextWallIndex;
                 do
                 {
-                    ran = UnityEngine.Random.Range(1,4); 
-                } while (_ran == ran);
+                    nextWallIndex = UnityEngine.Random.Range(1,4); 
+                } while (_wallIndex == nextWallIndex);
 
-                _ran = ran;
-                _hith++;
+                _wallIndex = nextWallIndex;
+                _wallCount++;
 
-                if (_hith % 10 == 0)
+                if (_wallCount % 10 == 0)
                 {
-                    _ran = 0;
+                    _wallIndex = 0;
                 }
             }
         }
 
-        if (b)
+        if (isClimb)
         {
             Transform child = transform.GetChild(0);
 
@@ -194,32 +194,32 @@ public class HighRisersBG : MonoBehaviour
         _endY = endY;
     }
 
-    public void Delivery(Vector3 playerpos, int x)
+    public void Delivery(Vector3 playerpos, int safety)
     {
-         _hith = 0;
+         _wallCount = 0;
          DesChild();
          _bglength = 30;
         SingletonMono<WaitToDoSomething>.Instance.WaitForTimeToDo(0.2f, () =>
         {
-            _ran = UnityEngine.Random.Range(1, 4);
-            StartAddLength(playerpos.x, playerpos.y - 2, x);
+            _wallIndex = UnityEngine.Random.Range(1, 4);
+            StartAddLength(playerpos.x, playerpos.y - 2, safety);
         });
     }
 
     private void Prop()
     {
-        if (_propbool)
+        if (_isAddProp)
         {
-            int pro = UnityEngine.Random.Range(0,100);
+            int chance = UnityEngine.Random.Range(0,100);
 
-            if (pro < 10)
+            if (chance < 10)
             {
-                int i = UnityEngine.Random.Range(-2, 2);
+                int offsetX = UnityEngine.Random.Range(-2, 2);
                 if (transform.childCount >= 25)
                 {
-                    Vector3 pos = transform.GetChild(UnityEngine.Random.Range(19, 25)).position + new Vector3(i,0,0);
-                    GameObject game = Instantiate(_prop[UnityEngine.Random.Range(0,_prop.Length)]);
-                    game.transform.position = pos;
+                    Vector3 pos = transform.GetChild(UnityEngine.Random.Range(19, 25)).position + new Vector3(offsetX,0,0);
+                    GameObject prop = Instantiate(_prop[UnityEngine.Random.Range(0,_prop.Length)]);
+                    prop.transform.position = pos;
                 }
                 
             }

@@ -13,7 +13,7 @@ public class HighRisersManager : MonoBehaviour
 
     public bool _watchVideoContinue;
 
-    private int _watchvideocontinue;
+    private int _continueCount;
 
     [SerializeField]
     private GameObject[] _bj;
@@ -49,14 +49,14 @@ public class HighRisersManager : MonoBehaviour
     {
         if (_watchVideoContinue)
         {
-            _watchvideocontinue++;
+            _continueCount++;
         }
         else
         {
-            _watchvideocontinue += 2;
+            _continueCount += 2;
         }
 
-        if (_watchvideocontinue == 1)
+        if (_continueCount == 1)
         {
             WatchVideoContinue.Instance.SetContinueUI(0);
         }
@@ -73,9 +73,9 @@ public class HighRisersManager : MonoBehaviour
         _player.Continue();
     }
 
-    public void Delivery(Vector3 playerpos, int x)
+    public void Delivery(Vector3 playerpos, int safety)
     {
-        _bg.Delivery(playerpos,x);
+        _bg.Delivery(playerpos,safety);
     }
 
     public void AddBGLength(float playerY)

@@ -52,7 +52,7 @@ public class HighRisersTips : MonoBehaviour
         }
     }
 
-    public void SetTips1(int tips)
+    public void SetTips(int tips)
     {
         _isMouse = true;
         _tips = tips;

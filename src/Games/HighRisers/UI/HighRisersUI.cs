@@ -85,7 +85,7 @@ public class HighRisersUI : MonoBehaviour
                 Tips1 = false;
                 SingletonMono<WaitToDoSomething>.Instance.WaitForTimeToDo(1, () =>
                 {
-                    _tips.SetTips1(1);
+                    _tips.SetTips(1);
                 });
             }
         });
@@ -98,7 +98,7 @@ public class HighRisersUI : MonoBehaviour
                 Tips2 = false;
                 SingletonMono<WaitToDoSomething>.Instance.WaitForTimeToDo(1, () =>
                 {
-                    _tips.SetTips1(4);
+                    _tips.SetTips(4);
                 });
             }
             Singleton<AudioManager>.Instance.PlayEffect("点击", false);
@@ -163,10 +163,10 @@ public class HighRisersUI : MonoBehaviour
     void UnlockLevel(int index, int moveY)
     {
         _levelbtns[index].interactable = true;
-        Transform lock1 = _levelbtns[index].transform.Find("锁");
-        lock1.DOLocalMoveY(moveY, 0.5f).onComplete = () =>
+        Transform lockIcon = _levelbtns[index].transform.Find("锁");
+        lockIcon.DOLocalMoveY(moveY, 0.5f).onComplete = () =>
          {
-             lock1.gameObject.SetActive(false);
+             lockIcon.gameObject.SetActive(false);
          };
         _levelbtns[index].transform.GetComponentInChildren<DragonBones.UnityArmatureComponent>().animation.Play("Idle", 0);
     }

@@ -17,7 +17,7 @@ public class HighRisersPlayer : MonoBehaviour
     private ParticleSystem[] _texiao;//特效
 
 
-    private bool _isFail = true;//是否为正常塔（false为跳伞）
+    private bool _canFail = true;//是否为正常塔（false为跳伞）
 
     private bool _isupdate;//是否开始跳
     private bool _isjump = true;//是否允许跳
@@ -28,15 +28,15 @@ public class HighRisersPlayer : MonoBehaviour
     private AudioSource _run;//跑步的声音（跳远）
 
 
-    private bool _ondestroy = true;//结束重置
+    private bool _notDestroyed = true;//结束重置
     [SerializeField]
     private GameObject _deliveryUpDB;//从下往上传送遮挡
     [SerializeField]
     private GameObject _deliveryDownDB;//从上往下遮挡
     private float _failHigh;
     private int _dir = 1;
-    private bool _isDir = true;
-    Vector3 v;
+    private bool _canTurn = true;
+    Vector3 _jumpPos;
     private bool _drop;//地板下降
     private float _droptime;
     private float _maxHigh;//到顶了
@@ -44,8 +44,8 @@ public class HighRisersPlayer : MonoBehaviour
     private bool _cameraDir;
     [SerializeField]
     private AudioSource _land;//拿到杯子变大变快的声音
-    private float _time;
-    private float _time1;
+    private float _deliveryTime;
+    private float _maskDeliveryTime;
     void Start()
     {
         if (AudioManager.Instance.IsMuteEffect())
@@ -53,7 +53,7 @@ public class HighRisersPlayer : MonoBehaviour
             _run.gameObject.SetActive(false);
             _land.gameObject.SetActive(false);
         }
-        v = transform.position + new Vector3(0, 2);
+        _jumpPos = transform.position + new Vector3(0, 2);
         _isupdate = true;
         Input.multiTouchEnabled = true;
         _playerDB = transform.GetChild(0).GetComponent<UnityArmatureComponent>();
@@ -67,7 +67,7 @@ public class HighRisersPlayer : MonoBehaviour
     {
         if (!_isupdate)
             return;
-        transform.position += new Vector3(1, 0, 0) * _playerspeed * Time.deltaTime;
+        transform.position += Vector3.right * _playerspeed * Time.deltaTime;
 
         if (!CheckGuiRaycastObjects())
         {
@@ -91,14 +91,14 @@ public class HighRisersPlayer : MonoBehaviour
 
         }
 
-        if (_isFail)
+        if (_canFail)
         {
             SetCamera();
             _failHigh = Camera.main.transform.position.y - transform.position.y;
             if (_failHigh >= 10)
             {
                 _isupdate = false;
-                _isFail = false;
+                _canFail = false;
                 _run.Stop();
                 AudioManager.Instance.PlayEffect("降落伞");
                 Camera.main.transform.DOMove(transform.position - new Vector3(0, 0, 10), 0.5f);
@@ -120,7 +120,7 @@ public class HighRisersPlayer : MonoBehaviour
     /// </summary>
     public void Continue()
     {
-        _isFail = true;
+        _canFail = true;
         transform.GetChild(0).gameObject.SetActive(true);
         transform.Find("跳伞").gameObject.SetActive(false);
         GetComponent<Rigidbody2D>().gravityScale = 2;
@@ -263,7 +263,7 @@ public class HighRisersPlayer : MonoBehaviour
             _isjump = false;
             GetComponent<BoxCollider2D>().isTrigger = true;
             GetComponent<Rigidbody2D>().velocity = Vector2.zero;
-            DG.Tweening.ShortcutExtensions.DOMoveY(transform, v.y, _jumpTime).SetEase(Ease.Linear).onComplete = delegate
+            transform.DOMoveY(_jumpPos.y, _jumpTime).SetEase(Ease.Linear).onComplete = delegate
             {
                 GetComponent<BoxCollider2D>().isTrigger = false;
             };
@@ -303,15 +303,15 @@ public class HighRisersPlayer : MonoBehaviour
                 Time.timeScale = 0.3f;
                 if (dir > 0)
                 {
-                    _time = 0.3f;
+                    _deliveryTime = 0.3f;
                     GetComponent<Rigidbody2D>().velocity = new Vector2(0, 16);
                 }
                 else
                 {
-                    _time = 0.1f;
+                    _deliveryTime = 0.1f;
                     GetComponent<Rigidbody2D>().velocity = new Vector2(0, -5);
                 }
-                WaitToDoSomething.Instance.WaitForTimeToDo(_time, () =>
+                WaitToDoSomething.Instance.WaitForTimeToDo(_deliveryTime, () =>
                 {
                     transform.GetChild(0).DOScale(0.45f, 0.3f);
                     GetComponent<BoxCollider2D>().enabled = true;
@@ -321,7 +321,7 @@ public class HighRisersPlayer : MonoBehaviour
                 AudioManager.Instance.PlayEffect("反弹1");
                 Camera.main.transform.DOMove(transform.position + new Vector3(0, 6.5f, -10), 0.5f).SetEase(Ease.OutElastic).onComplete = delegate
                 {
-                    v.y = transform.position.y + 2.5f;
+                    _jumpPos.y = transform.position.y + 2.5f;
                     _camerafollowing = false;
                     _isupdate = true;
                     Time.timeScale = 1;
@@ -329,7 +329,7 @@ public class HighRisersPlayer : MonoBehaviour
             });
         });
     }
-    private void Delivery1(int dir)
+    private void DeliveryBehindMask(int dir)
     {
         _isupdate = false;
         _run.Stop();
@@ -356,15 +356,15 @@ public class HighRisersPlayer : MonoBehaviour
                 Time.timeScale = 0.6f;
                 if (dir > 0)
                 {
-                    _time1 = 0.5f;
+                    _maskDeliveryTime = 0.5f;
                     GetComponent<Rigidbody2D>().velocity = new Vector2(0, 8);
                 }
                 else
                 {
-                    _time1 = 0.1f;
+                    _maskDeliveryTime = 0.1f;
                     GetComponent<Rigidbody2D>().velocity = new Vector2(0, -5);
                 }
-                WaitToDoSomething.Instance.WaitForTimeToDo(_time1, () =>
+                WaitToDoSomething.Instance.WaitForTimeToDo(_maskDeliveryTime, () =>
                 {
                     GetComponent<BoxCollider2D>().enabled = true;
                     GetComponent<BoxCollider2D>().isTrigger = false;
@@ -372,7 +372,7 @@ public class HighRisersPlayer : MonoBehaviour
                 WaitToDoSomething.Instance.WaitForTimeToDo(1.2f, () =>
                 {
                     if (this == null) return;
-                    v.y = transform.position.y + 2.5f;
+                    _jumpPos.y = transform.position.y + 2.5f;
                     _isupdate = true;
                     Time.timeScale = 1;
                     _camerafollowing = false;
@@ -422,7 +422,7 @@ public class HighRisersPlayer : MonoBehaviour
             transform.GetChild(1).GetComponent<ParticleSystem>().Play();
             WaitToDoSomething.Instance.WaitForTimeToDo(5, () =>
             {
-                if (_ondestroy)
+                if (_notDestroyed)
                 {
                     transform.GetChild(1).GetComponent<ParticleSystem>().Stop();
                     _force = 1.5f;
@@ -433,9 +433,9 @@ public class HighRisersPlayer : MonoBehaviour
         {
             _deliveryUpDB.gameObject.SetActive(true);
             _deliveryUpDB.transform.DOLocalMove(new Vector3(0, 0, 7), 0.5f);
-            UnityArmatureComponent animation = _deliveryUpDB.transform.GetComponentInChildren<UnityArmatureComponent>();
-            animation.animation.Play("Idle", 1);
-            WaitToDoSomething.Instance.WaitForTimeToDo(animation.animation.lastAnimationState.totalTime, () =>
+            UnityArmatureComponent deliveryDB = _deliveryUpDB.transform.GetComponentInChildren<UnityArmatureComponent>();
+            deliveryDB.animation.Play("Idle", 1);
+            WaitToDoSomething.Instance.WaitForTimeToDo(deliveryDB.animation.lastAnimationState.totalTime, () =>
             {
                 _deliveryUpDB.transform.DOLocalMove(new Vector3(15, 0, 10), 0.5f)
                 .onComplete = delegate { _deliveryUpDB.transform.localPosition = new Vector3(-15, 0); _deliveryUpDB.gameObject.SetActive(false); };
@@ -446,15 +446,15 @@ public class HighRisersPlayer : MonoBehaviour
             AudioManager.Instance.PlayEffect("win");
 
             Destroy(collision.gameObject);
-            Delivery1(1);
+            DeliveryBehindMask(1);
         }
         if (collision.tag == "DeliveryDown")
         {
             _deliveryDownDB.gameObject.SetActive(true);
             _deliveryDownDB.transform.DOLocalMove(new Vector3(-0.5f, 0, 7), 0.1f);
-            UnityArmatureComponent animation = _deliveryDownDB.transform.GetComponentInChildren<UnityArmatureComponent>();
-            animation.animation.Play("Idle3", 1);
-            WaitToDoSomething.Instance.WaitForTimeToDo(animation.animation.lastAnimationState.totalTime, () =>
+            UnityArmatureComponent deliveryDB = _deliveryDownDB.transform.GetComponentInChildren<UnityArmatureComponent>();
+            deliveryDB.animation.Play("Idle3", 1);
+            WaitToDoSomething.Instance.WaitForTimeToDo(deliveryDB.animation.lastAnimationState.totalTime, () =>
             {
                 _deliveryDownDB.transform.DOLocalMove(new Vector3(15, 0, 10), 0.5f)
                 .onComplete = delegate { _deliveryDownDB.transform.localPosition = new Vector3(-15, 0); _deliveryDownDB.gameObject.SetActive(false); };
@@ -478,7 +478,7 @@ public class HighRisersPlayer : MonoBehaviour
         if (collision.gameObject.tag == "Ground ")
         {
             _isjump = true;
-            v.y = collision.gameObject.transform.position.y + 2.5f;
+            _jumpPos.y = collision.gameObject.transform.position.y + 2.5f;
         }
         if (collision.tag == "CameraFollowing ")
         {
@@ -516,7 +516,7 @@ public class HighRisersPlayer : MonoBehaviour
         {
             _run.Play();
             _isjump = true;
-            v.y = collision.gameObject.transform.position.y + 2.5f;
+            _jumpPos.y = collision.gameObject.transform.position.y + 2.5f;
             if (_drop)
             {
                 if (collision.gameObject.name == "铁")
@@ -544,9 +544,9 @@ public class HighRisersPlayer : MonoBehaviour
     /// </summary>
     private void ChangeDirection()
     {
-        if (_isDir)
+        if (_canTurn)
         {
-            _isDir = false;
+            _canTurn = false;
             _playerDB.animation.Play("Jump2", 1);
             AudioManager.Instance.PlayEffect("kick");
             _dir *= -1;
@@ -554,7 +554,7 @@ public class HighRisersPlayer : MonoBehaviour
             transform.localScale = new Vector3(_dir, 1, 1);
             WaitToDoSomething.Instance.WaitForTimeToDo(0.3f, () =>
             {
-                _isDir = true;
+                _canTurn = true;
             });
         }
     }
@@ -572,7 +572,7 @@ public class HighRisersPlayer : MonoBehaviour
     }
     private void OnDestroy()
     {
-        _ondestroy = false;
+        _notDestroyed = false;
     }
     [SerializeField]
     private SpriteRenderer _mask;
