@@ -14,7 +14,7 @@ public class DodgeGameUI : MonoBehaviour
     private Button[] _pauseBtn;
     [SerializeField]
     private GameObject _pauseUI;
-    private bool _IsPauseBtn = true;
+    private bool _isPauseUIClosed = true;
     [SerializeField]
     private Text _timeUI;
     private float _time = 10;
@@ -101,11 +101,11 @@ public class DodgeGameUI : MonoBehaviour
                 if (_isPauseBtn)
                 {
                     _isPauseBtn = false;
-                    if (_IsPauseBtn)
+                    if (_isPauseUIClosed)
                     {
                         _pauseBtn[1].transform.parent.GetChild(0).gameObject.SetActive(true);
                         _pauseUI.transform.parent.gameObject.SetActive(true);
-                        _IsPauseBtn = !_IsPauseBtn;
+                        _isPauseUIClosed = !_isPauseUIClosed;
                         _pauseUI.transform.DOLocalMoveY(255, 0.1f);
                         _pauseBtn[1].transform.DOLocalMoveX(133, 0.1f).SetEase(Ease.OutQuad);
                         _pauseBtn[2].transform.DOLocalMoveX(-133, 0.1f).SetEase(Ease.OutQuad).onComplete = () => {
@@ -118,7 +118,7 @@ public class DodgeGameUI : MonoBehaviour
                     {
                         _pauseBtn[1].transform.parent.GetChild(0).gameObject.SetActive(false);
                         _isPauseBtn = false;
-                        _IsPauseBtn = !_IsPauseBtn;
+                        _isPauseUIClosed = !_isPauseUIClosed;
                         Time.timeScale = 1;
                         _pauseUI.transform.DOLocalMoveY(800, 0.2f);
                         _pauseBtn[1].transform.DOLocalMoveX(1376, 0.2f).SetEase(Ease.InQuad);
@@ -174,14 +174,14 @@ public class DodgeGameUI : MonoBehaviour
                 if ((_dgindex + 3) <= 5)
                 {
                     Singleton<AudioManager>.Instance.PlayEffect("razar");
-                    ParticleSystem pos = Instantiate(_texiao[0]);
-                    pos.transform.position = _levelbtns[_dgindex + 3].transform.position;
+                    ParticleSystem effect = Instantiate(_texiao[0]);
+                    effect.transform.position = _levelbtns[_dgindex + 3].transform.position;
                 }
                 else
                 {
                     Singleton<AudioManager>.Instance.PlayEffect("razar");
-                    ParticleSystem pos = Instantiate(_texiao[1]);
-                    pos.transform.position = _levelbtns[_dgindex + 3].transform.position;
+                    ParticleSystem effect = Instantiate(_texiao[1]);
+                    effect.transform.position = _levelbtns[_dgindex + 3].transform.position;
                 }
                 
                 
@@ -273,12 +273,12 @@ public class DodgeGameUI : MonoBehaviour
 
     private int levelhp;
 
-    bool level3 = true;
+    bool _canTakeHit = true;
     public void SetAgainUI(int x)
     {
-        if (level3)
+        if (_canTakeHit)
         {
-            level3 = false;
+            _canTakeHit = false;
             if (_watchVideoContinue)
             {
                 _continueCount++;
@@ -294,7 +294,7 @@ public class DodgeGameUI : MonoBehaviour
                 WatchVideoContinue.Instance.SetContinueUI(_index);
                 SingletonMono<WaitToDoSomething>.Instance.WaitForTimeToDo(1, () => {
                     DodgeManager.Instance.DesLevel();
-                    level3 = true;
+                    _canTakeHit = true;
                 });
 
             }
@@ -304,7 +304,7 @@ public class DodgeGameUI : MonoBehaviour
                 DodgeManager.Instance.SetPlayerContinue().ReduceHp();
                 SingletonMono<WaitToDoSomething>.Instance.WaitForTimeToDo(1, () => {
 
-                    level3 = true;
+                    _canTakeHit = true;
                 });
                 if (levelhp <= 0)
                 {

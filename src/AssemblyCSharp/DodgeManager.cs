@@ -23,26 +23,26 @@ public class DodgeManager : MonoBehaviour
     {
         DesLevel();
         Debug.Log(index);
-        GameObject pos;
+        GameObject level;
         if (index == 8 || index == 1)
         {
-             pos = Instantiate(_levels[1]);
+             level = Instantiate(_levels[1]);
             if (index == 1)
             {
-                pos.GetComponent<DodgeGameLevel2>().SetSpecies(1);
+                level.GetComponent<DodgeGameLevel2>().SetSpecies(1);
             }
             else
             {
-                pos.GetComponent<DodgeGameLevel2>().SetSpecies(2);
+                level.GetComponent<DodgeGameLevel2>().SetSpecies(2);
             }
         }
         else
         {
-             pos = Instantiate(_levels[index]);
+             level = Instantiate(_levels[index]);
         }
         
-        _level = pos;
-        pos.transform.parent = transform;
+        _level = level;
+        level.transform.parent = transform;
         
     }
 
@@ -77,9 +77,9 @@ public class DodgeManager : MonoBehaviour
 
     public DodgeGamePlayer SetPlayerContinue()
     {
-        DodgeGamePlayer pos = _level.transform.Find("Player").GetComponent<DodgeGamePlayer>();
-        pos.SetPlayerContinue();
-        return pos;
+        DodgeGamePlayer player = _level.transform.Find("Player").GetComponent<DodgeGamePlayer>();
+        player.SetPlayerContinue();
+        return player;
     }
 
 
