@@ -29,9 +29,9 @@ public class IndexRandomNum : MonoBehaviour {
         //摇骰子  
         for (int i = 0; i < N; i++)
         {
-            int seed = rd.Next(0, length);
-            result[i] = tmp[seed];
-            tmp[seed] = tmp[length - 1];
+            int randomIndex = rd.Next(0, length);
+            result[i] = tmp[randomIndex];
+            tmp[randomIndex] = tmp[length - 1];
             length--;
         }
         return result;

@@ -22,10 +22,10 @@ public class TipsDirection : Singleton<TipsDirection> {
     {
         if (type == TipsDirectionType.free)
         {
-            Vector2 v1 = transform.position;
-            var v2 = Vector2.MoveTowards(v1, endPos,Time.deltaTime * 5f);
-            transform.position = v2;
-            if ((v1 - endPos).magnitude < 0.01f)
+            Vector2 curPos = transform.position;
+            var nextPos = Vector2.MoveTowards(curPos, endPos,Time.deltaTime * 5f);
+            transform.position = nextPos;
+            if ((curPos - endPos).magnitude < 0.01f)
             {
                 transform.position = startPos;
             }

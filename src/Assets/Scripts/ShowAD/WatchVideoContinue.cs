@@ -26,7 +26,7 @@ public class WatchVideoContinue : MonoBehaviour
     private int _continue;
     [SerializeField]
     private Text _time;
-    AndroidJavaObject ajc;
+    AndroidJavaObject _activity;
 
     [SerializeField]
     private GameObject _showloadfailUI;
@@ -47,7 +47,7 @@ public class WatchVideoContinue : MonoBehaviour
     public void WatchVideo()
     {
         using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        ajc = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        _activity = jc.GetStatic<AndroidJavaObject>("currentActivity");
         Debug.Log("看广告继续");
     }
 
@@ -96,7 +96,7 @@ public class WatchVideoContinue : MonoBehaviour
     {
         Debug.Log(2222);
         using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        ajc = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        _activity = jc.GetStatic<AndroidJavaObject>("currentActivity");
 
         _continuebtn[0].onClick.AddListener(delegate ()
         {

@@ -23,7 +23,7 @@ public class HuarongdaoTips : Singleton<HuarongdaoTips> {
 	// Use this for initialization
 	void Start ()
     {
-        bool b = true;
+        bool isFirstRun = true;
         
         Debug.Log("检测是否第一次运行华容道");
 
@@ -31,9 +31,9 @@ public class HuarongdaoTips : Singleton<HuarongdaoTips> {
         {
             Debug.Log("并不是第一次运行，关闭提示脚本");
             if(PlayerPrefs.GetString("runHuarongdao") == "true")           
-                b = false;
+                isFirstRun = false;
 
-            firstRun = b;
+            firstRun = isFirstRun;
             CloseTips();
         }
         else

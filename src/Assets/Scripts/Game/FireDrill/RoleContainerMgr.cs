@@ -81,14 +81,14 @@ public class RoleContainerMgr : MonoBehaviour
             for (int i = 1; i < _roleBones.Length; ++i)
             {
                 yield return new WaitForSeconds(1);
-                _roleBones[i].gameObject.GetComponent<RoleMoveCtrl>().MoveToPoint1(point, time, _roleBones[i-1].gameObject, i);
+                _roleBones[i].gameObject.GetComponent<RoleMoveCtrl>().MoveToStopPoint(point, time, _roleBones[i-1].gameObject, i);
             }
         }
         else
         {
             for(int i = 1; i < _roleBones.Length; ++i)
             {
-                _roleBones[i].gameObject.GetComponent<RoleMoveCtrl>().MoveToPoint2(point, time);
+                _roleBones[i].gameObject.GetComponent<RoleMoveCtrl>().MoveToEndPoint(point, time);
             }
         }
 
@@ -115,7 +115,7 @@ public class RoleContainerMgr : MonoBehaviour
             role.transform.SetParent(transform);
             bone.sortingOrder = prevRole.GetComponent<UnityArmatureComponent>().sortingOrder;
             role.AddComponent<RoleMoveCtrl>();
-            role.GetComponent<RoleMoveCtrl>().Point1 = GameObject.Find("StopPoint");
+            role.GetComponent<RoleMoveCtrl>().StopPoint = GameObject.Find("StopPoint");
             RefreshArr();
         };
     }

@@ -7,17 +7,17 @@ public class RoleMoveCtrl : MonoBehaviour {
     private GameObject _prevRole;
 
     [HideInInspector]
-    public GameObject Point1;
+    public GameObject StopPoint;
 
     [HideInInspector]
     public bool IsLastRole = false;
 
 
-    public void MoveToPoint1(GameObject point1, float time, GameObject prevRole, int count)
+    public void MoveToStopPoint(GameObject stopPoint, float time, GameObject prevRole, int count)
     {
         GetComponent<UnityArmatureComponent>().animation.Play("Walk");
-        transform.DOMove(point1.transform.position, time).SetEase(Ease.Linear);
-        Point1 = point1;
+        transform.DOMove(stopPoint.transform.position, time).SetEase(Ease.Linear);
+        StopPoint = stopPoint;
         SingletonMono<WaitToDoSomething>.Instance.WaitForTimeToDo(time - count, () =>
         {
             _isMove = true;
@@ -25,13 +25,13 @@ public class RoleMoveCtrl : MonoBehaviour {
         });
     }
 
-    public void MoveToPoint2(GameObject point2, float time)
+    public void MoveToEndPoint(GameObject endPoint, float time)
     {
         GetComponent<UnityArmatureComponent>().animation.Play("Walk");
-        float targetTime = Vector2.Distance(transform.position, Point1.transform.position) / 2f; //2f 为单位时间
-        transform.DOMove(Point1.transform.position, targetTime).SetEase(Ease.Linear).onComplete = () => 
+        float targetTime = Vector2.Distance(transform.position, StopPoint.transform.position) / 2f; //2f 为单位时间
+        transform.DOMove(StopPoint.transform.position, targetTime).SetEase(Ease.Linear).onComplete = () => 
         {
-            transform.DOMove(point2.transform.position, time).SetEase(Ease.Linear).onComplete = () =>
+            transform.DOMove(endPoint.transform.position, time).SetEase(Ease.Linear).onComplete = () =>
             {
                 if (IsLastRole)
                 {

@@ -55,10 +55,10 @@ public class ThePhoneBtnCtrl : MonoBehaviour
     }
 
     //设置灯的层级
-    private void SetBtnLight(int so)
+    private void SetBtnLight(int sortingOrder)
     {
         _goLight = GameObject.Find("电话按钮灯光");
-        _goLight.GetComponent<SpriteRenderer>().sortingOrder = so;
+        _goLight.GetComponent<SpriteRenderer>().sortingOrder = sortingOrder;
         _goLight.transform.position = transform.position;
     }
     #endregion

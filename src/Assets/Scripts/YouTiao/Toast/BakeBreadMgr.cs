@@ -12,9 +12,9 @@ public class BakeBreadMgr : MonoBehaviour
     public bool IsStart;
 
     [SerializeField] GameObject _preBrand;
-    GameObject _brand;
+    GameObject _bread;
     [SerializeField] GameObject _button;
-    Rigidbody2D _brandRigi;
+    Rigidbody2D _breadRigi;
     bool _isShowTips = true;
     int _score;
     bool _isFinish;
@@ -63,7 +63,7 @@ public class BakeBreadMgr : MonoBehaviour
             // 关掉提示
             Singleton<Tips_Touch>.Instance.Close();
             // 面包弹起
-            BrandUp();
+            BreadUp();
             IsStart = false;
         }
     }
@@ -79,29 +79,29 @@ public class BakeBreadMgr : MonoBehaviour
             return;
 
         _isShowTips = true;
-        _brand = Instantiate(_preBrand);
-        _brand.transform.DOMoveY(-1, 1).onComplete = OnBreadDrop;
+        _bread = Instantiate(_preBrand);
+        _bread.transform.DOMoveY(-1, 1).onComplete = OnBreadDrop;
         _button.transform.localEulerAngles = new Vector3(0, 0, 360);
     }
 
     // 面包弹起
-    public void BrandUp()
+    public void BreadUp()
     {
         // 面包弹起音效
         Debug.Log("面包飞上天音效");
         Singleton<AudioManager>.Instance.PlayEffect("飞");
 
         // 面包弹起
-        _brand.GetComponent<Rigidbody2D>().gravityScale = 1;
-        _brand.GetComponent<Rigidbody2D>().AddForce(Vector2.up * 80);
+        _bread.GetComponent<Rigidbody2D>().gravityScale = 1;
+        _bread.GetComponent<Rigidbody2D>().AddForce(Vector2.up * 80);
 
         // 因为中途会设置Idle，所以要等到面包飞上去
-        _brand.AddComponent<BreadOnClick>();
+        _bread.AddComponent<BreadOnClick>();
 
         SingletonMono<WaitToDoSomething>.Instance.WaitForTimeToDo(0.3f, () =>
         {
-            _brand.GetComponent<Rigidbody2D>().gravityScale = 2;
-            _brand.GetComponent<SpriteRenderer>().sortingOrder = 30;
+            _bread.GetComponent<Rigidbody2D>().gravityScale = 2;
+            _bread.GetComponent<SpriteRenderer>().sortingOrder = 30;
         });
 
         VoiceManager.Instance.PlayVoices("点击面包");

@@ -15,7 +15,7 @@ public class BreadBtnClick : MonoBehaviour
             Debug.Log("面包弹起");
 
             Singleton<Tips_Touch>.Instance.Close();
-            BakeBreadMgr.Instance.BrandUp();
+            BakeBreadMgr.Instance.BreadUp();
             BakeBreadMgr.Instance.IsStart = false;
         }
         else
