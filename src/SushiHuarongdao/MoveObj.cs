@@ -14,7 +14,6 @@ public class MoveObj : MonoBehaviour,IPointerDownHandler,IPointerExitHandler,IPo
     private MoveObjState moveObjState = MoveObjState.wait;
     private float finishedMoveSpeed = 4f;
     private Vector2 finishedMoveDt = Vector2.zero;
-    private Vector2 right = new Vector2(1,0);
     private Vector3 dis = Vector3.zero;
 
     private void Start()
@@ -83,7 +82,7 @@ public class MoveObj : MonoBehaviour,IPointerDownHandler,IPointerExitHandler,IPo
         switch (moveDt)
         {
             case FinishedDirection.moveRight:
-                finishedMoveDt = right;
+                finishedMoveDt = Vector2.right;
                 break;
             default:
                 break;

@@ -17,7 +17,6 @@ public class LightPos : Singleton <LightPos>
     public void Show(Vector2 pos)
     {
         spriteRenderer.enabled = true;
-        Vector2 centerpos =(Vector2) spriteRenderer.transform.position;
         Vector2 uvpos = new Vector2(pos.x / spriteRenderer.sprite.texture.width*100 , pos.y / spriteRenderer.sprite.texture.height *100); //转换为Unity单位
         spriteRenderer.material.SetTextureOffset("_Mask", -uvpos );
     }

@@ -55,9 +55,9 @@ public class LevelManager : MonoBehaviour {
         }
         
         int min = (int)(curTime / 60);
-        int minTen = (int)(min / 10);
+        int minTen = min / 10;
         int sec = (int)(curTime - min * 60);
-        int secTen = (int)(sec / 10);
+        int secTen = sec / 10;
         min = min - minTen * 10;
         sec = sec - secTen * 10;
         

@@ -21,13 +21,13 @@ public class FoodMake_SoyBottle : Common_Item
 
     void Start()
     {
-        originPos = (Vector2)transform.position;
+        originPos = transform.position;
         state = State.idle;
 
         if (IsShowTip)
         {
             Singleton<Tips_Touch>.Instance.ShowClicksOnPos(
-                new Vector2[] { (Vector2)(transform.position + TipOffset) }, TipColor);
+                new Vector2[] { transform.position + TipOffset }, TipColor);
         }
         if (!string.IsNullOrEmpty(VoiceName))
         {

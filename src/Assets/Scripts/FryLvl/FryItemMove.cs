@@ -25,7 +25,7 @@ public class FryItemMove : Common_Item
         transform.position = objHit.transform.position + new Vector3(0, 2, 0);
         if (_bone == null)
         {
-            transform.gameObject.transform.DOMove(objHit.transform.position, 0.8f);
+            transform.DOMove(objHit.transform.position, 0.8f);
             SingletonMono<WaitToDoSomething>.Instance.WaitForTimeToDo(0.5f, () =>
             {
                 Destroy(gameObject);

@@ -170,7 +170,7 @@ public class Fry_Progress : Singleton<Fry_Progress>
                 if (thisPhase.prefSoy != null)
                 {
                     Debug.Log("创建" + thisPhase.prefSoy.name);
-                    GameObject go = GameObject.Instantiate(thisPhase.prefSoy);
+                    GameObject.Instantiate(thisPhase.prefSoy);
                 }
 
                 state = State.wait;

@@ -78,7 +78,7 @@ public class Fry_Touch : Common_Item
             case MoveType.rotateRight:
                 Vector2 vStart = startPos - (Vector2)transform.position;
                 Vector2 vNew = newPos - (Vector2)transform.position;
-                float radStart = Mathf.Acos(vStart.x / vStart.magnitude); ;
+                float radStart = Mathf.Acos(vStart.x / vStart.magnitude);
                 radStart = vStart.y < 0 ? -radStart : radStart;
                 float radNew = Mathf.Acos(vNew.x / vNew.magnitude);
                 radNew = vNew.y < 0 ? -radNew : radNew;

@@ -33,7 +33,6 @@ public class UIMoreGameItemMgr : MonoBehaviour
     // Use this for initialization
     private void Start()
     {
-        _spreadUIList = new List<SpreadUINode>();
         _spreadUIList = Singleton<UIMoreGameConfig>.Instance.SpreadUIList;
         InitItem();
 

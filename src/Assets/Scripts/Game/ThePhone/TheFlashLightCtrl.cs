@@ -48,7 +48,7 @@ public class TheFlashLightCtrl : MonoBehaviour
         if (_isTarget && Input.GetMouseButtonDown(0))
         {
             Vector2 pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            Collider2D col = Physics2D.OverlapPoint(pos, (int)Mask);
+            Collider2D col = Physics2D.OverlapPoint(pos, Mask);
             if (col != null && col.tag == "Target")
             {
                 GetItem(col.gameObject);
