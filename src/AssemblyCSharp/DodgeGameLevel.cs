@@ -31,6 +31,6 @@ public class DodgeGameLevel : MonoBehaviour
             _enemys[i].gameObject.SetActive(false);
         }
         Singleton<AudioManager>.Instance.PlayEffect("win");
-        FindObjectOfType<DodgeGameUI>().SetnextUI();
+        FindObjectOfType<DodgeGameUI>().SetNextUI();
     }
 }

@@ -237,9 +237,9 @@ public class DodgeGameUI : MonoBehaviour
 
     }
 
-    public void SetStart(bool b)
+    public void SetStart(bool isStart)
     {
-        _isStart = b;
+        _isStart = isStart;
     }
     public void SetAgainUI()
     {
@@ -274,7 +274,7 @@ public class DodgeGameUI : MonoBehaviour
     private int levelhp;
 
     bool _canTakeHit = true;
-    public void SetAgainUI(int x)
+    public void SetAgainUI(int hp)
     {
         if (_canTakeHit)
         {
@@ -329,7 +329,7 @@ public class DodgeGameUI : MonoBehaviour
         levelhp = 2;
     }
 
-    public void SetnextUI()
+    public void SetNextUI()
     {
         Debug.Log("胜利");
         _nextUI.SetActive(true);

@@ -37,7 +37,7 @@ public class IndexRandomNum : MonoBehaviour {
         return result;
     }
 
-    public static int[] GetRandom(int x)
+    public static int[] GetRandom(int count)
     {
         int first;
         int second;
@@ -45,9 +45,9 @@ public class IndexRandomNum : MonoBehaviour {
         int[] result = new int[5];
         do
         {
-            first = UnityEngine.Random.Range(0, x);
-            second = UnityEngine.Random.Range(0, x);
-            third = UnityEngine.Random.Range(0, x);
+            first = UnityEngine.Random.Range(0, count);
+            second = UnityEngine.Random.Range(0, count);
+            third = UnityEngine.Random.Range(0, count);
         } while (first == second || first == third || second == third);
         result[0] = first;
         result[1] = second;
@@ -55,7 +55,7 @@ public class IndexRandomNum : MonoBehaviour {
         return result;
     }
 
-    public static int[] GetRandom5(int x)
+    public static int[] GetRandom5(int count)
     {
         int first;
         int second;
@@ -67,12 +67,12 @@ public class IndexRandomNum : MonoBehaviour {
         int[] result = new int[6];
         do
         {
-            first = UnityEngine.Random.Range(0, x);
-            second = UnityEngine.Random.Range(0, x);
-            third = UnityEngine.Random.Range(0, x);
-            fourth = UnityEngine.Random.Range(0, x);
-            fifth = UnityEngine.Random.Range(0, x);
-            sixth = UnityEngine.Random.Range(0, x);
+            first = UnityEngine.Random.Range(0, count);
+            second = UnityEngine.Random.Range(0, count);
+            third = UnityEngine.Random.Range(0, count);
+            fourth = UnityEngine.Random.Range(0, count);
+            fifth = UnityEngine.Random.Range(0, count);
+            sixth = UnityEngine.Random.Range(0, count);
         } while (first == sixth || first == second || first == third || first == fourth || first == fifth
         || second == sixth || second == third || second == fourth || second == fifth
         || third == sixth || third == fourth || third == sixth || third == fifth

@@ -171,9 +171,9 @@ public class HighRisersUI : MonoBehaviour
         _levelbtns[index].transform.GetComponentInChildren<DragonBones.UnityArmatureComponent>().animation.Play("Idle", 0);
     }
 
-    public void SetHighTextUI(float h)
+    public void SetHighTextUI(float high)
     {
-        _hightext.text = Mathf.CeilToInt(h).ToString();
+        _hightext.text = Mathf.CeilToInt(high).ToString();
         _hightext.transform.GetChild(0).GetComponent<Text>().text = "/" + _maxHigh.ToString();
     }
 

@@ -19,9 +19,9 @@ public class FoldSandwichMgr : Singleton<FoldSandwichMgr>
         // 设定 折叠物体 的位置，随机
         for(int i=0;i<objFoods.Length;i++)
         {
-            int r = Random.Range(0, listPoses.Count);
-            objFoods[i].objMain.transform.position = listPoses[r];
-            listPoses.RemoveAt(r);
+            int randomIndex = Random.Range(0, listPoses.Count);
+            objFoods[i].objMain.transform.position = listPoses[randomIndex];
+            listPoses.RemoveAt(randomIndex);
         }
     }
 

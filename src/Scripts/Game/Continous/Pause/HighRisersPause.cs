@@ -18,7 +18,7 @@ public class HighRisersPause:MonoBehaviour
     [SerializeField]
     UnityArmatureComponent _pauseDB;
     float _time = 0;
-    bool _timescale = true;
+    bool _canStopTime = true;
 
 	void Start()
 	{
@@ -81,12 +81,12 @@ public class HighRisersPause:MonoBehaviour
             _images[0].DOFade(0.7f, 0.2f);
             _images[1].transform.DOLocalMoveX(0, 0.2f).onComplete = delegate
              {
-                 if (!_timescale)
+                 if (!_canStopTime)
                      return;
                  Time.timeScale = 0;
              };
         };
     }
-    public void SetTimeScaleBool(bool b)
-    {_timescale = b;}
+    public void SetTimeScaleBool(bool canStopTime)
+    {_canStopTime = canStopTime;}
 }
